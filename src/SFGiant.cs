@@ -1,0 +1,120 @@
+using UnityEngine;
+using System;
+using jsonc = userCommand.jsonCMD.common;
+
+using Toolkit;
+
+/// <summary>
+/// Melee attacker. Search, path, arrival and hit all use the shared SFCharacter routines.
+/// </summary>
+public class SFGiant : SFCharacter
+{
+
+    public override void init(int lev, FOffense offense, FDefense defense)
+    {
+        SubCharacter sa = new SubCharacter();
+        sa.data = data.DCharacters.getByNameAndLvl("Giant", lev);
+        sa.pbFilePath = "characters/Giant/role.pb";
+        mAttr = sa;
+
+        _init(lev, offense, defense);
+    }
+
+    // Process - attackers/collectors
+    public override void doAttack()
+    {
+        if (isDead)
+        {
+            return;
+        }
+
+        // If the target is lost, dead or not yet reached, it is dropped and a new search starts
+        // instead of a strike.
+        if (target == null || target.isDead || !isArriveTarget)
+        {
+            target = null;
+            doSearchTargert();
+            return;
+        }
+
+        role.resetAttackType();
+
+        // The sound plays before the damage is applied.
+        FPublic.playSound(mAttr.data.AttackEffect);
+
+        _doTargetHurt(FBullet.Type.arrow);
+    }
+
+    // Process - attackers/collectors
+    public override void doSearchTargert()
+    {
+        // A live target that is not a wall is kept. A dead target or a wall starts a new search.
+        if ((_target != null) && !_target.isDead && !_target.isWall)
+        {
+            return;
+        }
+
+        _doSearchTargert();
+    }
+
+    public void _doSearchTargert()
+    {
+        _doSearchTargert(false);
+    }
+
+    //when get points is done
+    public override void onGetPathPoints(GameObject target, Vector3[] points)
+    {
+        // Path results go straight to the shared handler.
+        _onGetPathPoints(target, points);
+    }
+
+    public override void finishPathFinding()
+    {
+        _finishPathFinding();
+    }
+
+    //Process - static methods
+
+    public override void onDead()
+    {
+        _onDead(true);
+    }
+
+
+    public override void onHurt(int hurt, bool isSpell = false)
+    {
+        _onHurt(hurt);
+    }
+
+    public override void onNear()
+    {
+        _onNear();
+    }
+
+    public override void onSight()
+    {
+        _onSight();
+    }
+
+    public override void onTick()
+    {
+        _onTick();
+    }
+
+    public override void onBeTarget(SFUnit unit)
+    {
+        _onBeTarget(unit);
+    }
+
+    public override Vector3 getTargetArrivePoint(SFUnit target)
+    {
+        return _getTargetArrivePoint(target);
+    }
+
+    public override void onRelieve()
+    {
+        _onRelieve();
+    }
+
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+using jsonc = userCommand.jsonCMD.common;
+
+public class SRuins : MonoBehaviour
+{
+    public GameObject selfBody;
+    
+    /// <summary>
+    /// Depth ordering for ruins is handled entirely by SDepthManager.
+    /// </summary>
+    public void setDepth()
+    {
+        SDepthManager.setRuinsDepth(this);
+    }
+}
