@@ -236,7 +236,7 @@ public class CellEmail : UIEventListener {
 			}
 			
 		}else {
-			UIDataUtil.noticeInfo("TID_NO_TROOPS" );
+			UIDataUtil.noticeInfo("TID_NO_TROOPS", Color.red);
 		}
 	}
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using pumpkin.swf;
 using pumpkin.events;
-using ObjectPool;
 
 public class EffectBase : MonoBehaviour
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ObjectPool;
 using Toolkit;
 
 public class EffectSmoke_s4 : EffectBase

@@ -20,7 +20,8 @@ public class FBullet : MonoBehaviour {
 		ightning,
 		WizardBlast,
 		Firework,
-		RapidfireArrow
+		RapidfireArrow,
+		knife
 	}
 
 	public UISprite spriteBody;

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Business;
 using System.Collections;
 using data;
 using Database;
@@ -377,6 +378,100 @@ public class FPublic {
 		allUnits = null;
 
 		return priorityNearestUnit == null ? nearestUnit : priorityNearestUnit;
+	}
+
+	/// <summary>
+	/// The nearest living enemy that unit may attack, or, for a trap, that sets it off. With
+	/// inRange only enemies within unit's own range count (getTargetRange), so a mortar skips
+	/// troops inside its minimum range; without it any enemy counts.
+	/// </summary>
+	public static SFUnit getNearestUnit2(SMapUnit unit, bool inRange) {
+		if (unit == null) return null;
+
+		ArrayList allUnits = new ArrayList();
+
+		if (unit.isOffense) {
+			allUnits.AddRange (SCfg.self.battle.defense.characters);
+			allUnits.AddRange (SCfg.self.battle.defense.buildings);
+		} else {
+			allUnits.AddRange (SCfg.self.battle.offense.runCharacters);
+		}
+
+		Vector2 p1 = new Vector2 (unit.transform.localPosition.x, unit.transform.localPosition.y);
+
+		SFUnit nearestUnit = null;
+		float dis = 0.0f;
+		float d;
+
+		foreach (SFUnit u in allUnits) {
+			if (u.isDead || u.isWall || !FPublic.isScanTarget (unit, u)) continue;
+			if (inRange && !unit.getTargetRange (u, false, false)) continue;
+
+			Vector2 p2 = new Vector2 (u.transform.localPosition.x, u.transform.localPosition.y);
+			d = Vector2.Distance(p1, p2);
+
+			if (nearestUnit == null || d < dis) {
+				dis = d;
+				nearestUnit = u;
+			}
+		}
+
+		allUnits.Clear ();
+		allUnits = null;
+
+		return nearestUnit;
+	}
+
+	/// <summary>
+	/// The living enemies of attacker within r of center, nearest to center first: the units a
+	/// splash or a trap hits around its target.
+	/// </summary>
+	public static ArrayList getUnitsInScan2(SFUnit center, SFUnit attacker, float r) {
+		ArrayList tempResults = new ArrayList();
+
+		if (center == null || attacker == null) return tempResults;
+
+		ArrayList allUnits = new ArrayList();
+
+		if (attacker.isOffense) {
+			if (SCfg.self.battle.defense != null) {
+				allUnits.AddRange (SCfg.self.battle.defense.characters);
+				allUnits.AddRange (SCfg.self.battle.defense.buildings);
+			}
+		} else {
+			if (SCfg.self.battle.offense != null) {
+				allUnits.AddRange (SCfg.self.battle.offense.runCharacters);
+			}
+		}
+
+		Vector2 p1 = new Vector2 (center.transform.localPosition.x, center.transform.localPosition.y);
+
+		foreach (SFUnit u in allUnits) {
+			if (u.isDead || u.isWall || !FPublic.isScanTarget (attacker, u)) continue;
+
+			Vector2 p2 = new Vector2 (u.transform.localPosition.x, u.transform.localPosition.y);
+
+			if (Vector2.Distance (p1, p2) <= r) {
+				tempResults.Add (u);
+			}
+		}
+
+		tempResults.Sort (new DistanceComparer2 (center.gameObject));
+
+		allUnits.Clear ();
+		allUnits = null;
+
+		return tempResults;
+	}
+
+	// A trap is set off by the troops its AirTrigger/GroundTrigger allow; others as isAttackTarget.
+	static bool isScanTarget(SFUnit attacker, SFUnit target) {
+		if (attacker.isTrap) {
+			if (!target.isCharacter) return false;
+			Database.Trap trap = ((STrap)attacker).stTrap.trap();
+			return ((SFCharacter)target).mAttr.data.IsFlying ? trap.AirTrigger : trap.GroundTrigger;
+		}
+		return FPublic.isAttackTarget (attacker, target);
 	}
 	
 	public static SFUnit getNearestUnitAll(SFUnit unit) {
@@ -846,7 +941,7 @@ public class FPublic {
                 AudioClip sound = (AudioClip)soudMap[soundPath];
                 if (sound == null)
                 {
-                    sound = Resources.Load(soundPath	, typeof(AudioClip)) as AudioClip;
+                    sound = UnityEngine.Resources.Load(soundPath	, typeof(AudioClip)) as AudioClip;
                     soudMap[soundPath] = sound;
                 }
                 if (sound != null)
@@ -877,7 +972,7 @@ public class FPublic {
         }
     }
 	
-	public static SFCharacter deployCharacter(string name, int lev, Vector3 position, FOffense offense, FDefense defense, int unionID, SFUnit home = null) {
+	public static SFCharacter deployCharacter(string name, int lev, Vector3 position, FOffense offense, FDefense defense = null, int unionID = -1, SFUnit home = null) {
 		// The pooled object is deactivated while it is reparented, reset to unit scale and zero
 		// rotation, and initialised. It is only activated after init and unionID are set, so its
 		// enable logic sees the finished state.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Toolkit;
-using UIManager;
 
 
 public abstract class FSpell : SFUnit

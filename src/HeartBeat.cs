@@ -37,7 +37,7 @@ public class HeartBeat
         // Entries are handled in list order, and a repeated type triggers its fetch again.
         for (var i = 0; i < types.types.Count; i++)
         {
-            var type = types.types[i];
+            int type = (int)types.types[i];
             if (type == 2) Net.Client().getNewChats();      //全世界频道
             else if (type == 3) Net.Client().getDiamond();   //支付结果
             else if (type == 7) Net.Client().getNewPrivateChats();//私信频道

@@ -53,7 +53,7 @@ public class NPanelManager : MonoBehaviour {
     /// not return on hideTopPanel. If isShowCurr is true, the previous panel stays visible behind
     /// instead of being hidden.
     /// </summary>
-    public static void showTopPanel(NAbsPanel panel,bool isRetainCurr,bool isShowCurr)
+    public static void showTopPanel(NAbsPanel panel,bool isRetainCurr,bool isShowCurr = false)
     {
         
         isShowPrePanel=isShowCurr;

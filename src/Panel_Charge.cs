@@ -5,7 +5,8 @@ public class Panel_Charge : MonoBehaviour {
 		Idle,
 		Charge,
 		ChargeFill,
-		StorageFill
+		StorageFill,
+		Null = Idle
 	}
 
 	public UISprite icon;

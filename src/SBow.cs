@@ -63,7 +63,7 @@ public class SBow : SBuilding
 
 
    //  offensive
-    public void palyDial(bool turn, Vector2 to, bool attack)
+    public void palyDial(bool turn, Vector2 to, bool attack = false)
     {
         count = 1;
         isbool = true;

@@ -3,6 +3,8 @@ using UnityEngine;
 
 public class SBuilding : SMapUnit
 {
+	// Building kinds by buildingId (data.DBuildings.N*).
+	public enum BuildingKind { Elixir_Mine = 3 }
 	public static SBuilding self;
 	public StBuilding stBuilding;
 

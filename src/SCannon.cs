@@ -82,7 +82,7 @@ public class SCannon : SBuilding
         mapXY = UnityEngine.Vector2.zero;
     }
 
-    public void palyDial(bool turn, UnityEngine.Vector2 to, bool attack)
+    public void palyDial(bool turn, UnityEngine.Vector2 to, bool attack = false)
     {
         // The sway always restarts from the centre dial, moving upward first.
         count = 1;

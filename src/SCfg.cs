@@ -15,6 +15,7 @@ public class Tcp {
     private static Toolkit.NewSet instances = new Toolkit.NewSet();
 
     public static Tcp Instance(string _host, int _port) {
+        _host = System.Environment.GetEnvironmentVariable("GAME_SERVER_HOST") ?? _host;
         lock (instances) {
             foreach (Tcp i in instances.Values) {
                 if (i.host == _host && i.port == _port) {
@@ -112,7 +113,8 @@ public class GLVar {
 		normal,
 		fight,
 		playBack,
-		visit
+		visit,
+		load = normal, main = normal, self = normal, own = normal, about = visit
 	};
 	
 	public static Mode currMode = Mode.normal;

@@ -89,6 +89,11 @@ public class SDeco : SMapUnit
         _onNear();
     }
 
+    public override void onRelieve()
+    {
+        _onRelieve();
+    }
+
     public override void onSight()
     {
         _onSight();

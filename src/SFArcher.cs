@@ -1,4 +1,5 @@
 using UnityEngine;
+using Business;
 
 public class SFArcher : SFCharacter {
 

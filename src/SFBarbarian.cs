@@ -1,4 +1,5 @@
 using UnityEngine;
+using Business;
 
 public class SFBarbarian : SFCharacter {
 

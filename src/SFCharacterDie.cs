@@ -1,5 +1,4 @@
 using UnityEngine;
-using jsone = userCommand.jsonCMD.entity;
 using pumpkin;
 using pumpkin.swf;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System;
-using jsonc = userCommand.jsonCMD.common;
 
 using Toolkit;
 

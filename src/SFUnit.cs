@@ -1,5 +1,5 @@
 using UnityEngine;
-using jsonc = userCommand.jsonCMD.common;
+using Business;
 
 /// <summary>
 /// Base for every battlefield unit: buildings, traps, obstacles, decorations, spells and

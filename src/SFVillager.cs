@@ -1,6 +1,6 @@
 using UnityEngine;
+using Business;
 using System;
-using jsonc = userCommand.jsonCMD.common;
 
 using Toolkit;
 

@@ -1,5 +1,5 @@
 using UnityEngine;
-using jsonc = userCommand.jsonCMD.common;
+using Business;
 
 using Toolkit;
 

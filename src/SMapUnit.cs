@@ -3,8 +3,6 @@ using System.Collections;
 using System;
 using JsonFx.Json;
 using Database;
-using corgi;
-using AssemblyCSharp;
 using data;
 using pumpkin.events;
 
@@ -183,7 +181,7 @@ public abstract class SMapUnit : SFUnit
         }
     }
 
-    public void init(float x, float y, string name, int lvl, STown.State state, bool isBuild)
+    public void init(float x, float y, string name, int lvl, STown.State state, bool isBuild = false)
     {
         try
         {

@@ -47,7 +47,7 @@ public class SMortar : SBuilding {
 	/// <param name="turn">转弯.</param>
 	/// <param name="to">迎战位置.</param>
 	/// <param name="attack">攻击动作.</param>
-	public void palyDial(bool turn,Vector2 to,bool attack){
+	public void palyDial(bool turn,Vector2 to,bool attack = false){
 		// Restart the sway at the centre dial, moving upward first.
 		count=1;
 		isbool=true;

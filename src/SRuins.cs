@@ -1,5 +1,4 @@
 using UnityEngine;
-using jsonc = userCommand.jsonCMD.common;
 
 public class SRuins : MonoBehaviour
 {

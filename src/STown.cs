@@ -501,7 +501,7 @@ public class STown : MonoBehaviour
     /// <summary>
     /// 生产worker
     /// </summary>
-    public static void getSFWorker(Transform trans_form, SFUnit unit2, SFWorker sfw)
+    public static void getSFWorker(Transform trans_form, SFUnit unit2, SFWorker sfw = null)
     {
         //回放不需要实例化worker
         if (GLVar.currMode == GLVar.Mode.fight || GLVar.currMode == GLVar.Mode.playBack)

@@ -1,7 +1,6 @@
 using System.Collections;
 using JsonFx.Serialization;
 using JsonFx.Json;
-using command.serialize;
 
 
 

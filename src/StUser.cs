@@ -427,7 +427,7 @@ public class StUser
     /// Sets the load cur builder.
     /// load=true表示为从服务端加载进来的数据
     /// </summary>
-    public void setLoadCurBuilder(int curBuilder, bool load = false)
+    public void setLoadCurBuilder(int curBuilder = -1, bool load = false)
     {
         if (load)
         {

@@ -36,6 +36,9 @@ public class THeartBeat
 
 public class StorageStruct
 {
+	// Clan member posts (StAllianceMember.post).
+	public const int TYPE_ZERO = 0, TYPE_ONE = 1, TYPE_TWO = 2, TYPE_THREE = 3;
+
 	public StorageStruct()
 	{
 	}

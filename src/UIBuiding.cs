@@ -75,7 +75,7 @@ public class UIBuiding : UIPBase
 		
 		base.initSelfView();
 		initWPObjView();
-		hitpStr = this.data.DTexts.getStrByTid("TID_HITPOINTS");
+		hitpStr = data.DTexts.getStrByTid("TID_HITPOINTS");
         
 		// Hooks must run after the info and upgrade roots are toggled, because subclasses hide
 		// their own bars inside preInitView.
@@ -156,7 +156,7 @@ public class UIBuiding : UIPBase
 			}
 		}
 		else {
-			string stxt = this.data.DTexts.getStrByTid("TID_TOWN_HALL_LEVEL_TOO_LOW");
+			string stxt = data.DTexts.getStrByTid("TID_TOWN_HALL_LEVEL_TOO_LOW");
 			stxt = UIDataUtil.getRepleaseStr(stxt, needTownhall);
 			SCfg.self.hudtxt.Add(stxt, Color.red, 1);
 		}
@@ -171,7 +171,7 @@ public class UIBuiding : UIPBase
 		if (uide.bEntity.GID == 16) {
 			tit = uide.getNameByObject();
 		} else {
-			tit = UIDataUtil.getRepleaseStr(this.data.DTexts.getStrByTid("TID_ITEM_LEVEL"), uide.getNameByObject());
+			tit = UIDataUtil.getRepleaseStr(data.DTexts.getStrByTid("TID_ITEM_LEVEL"), uide.getNameByObject());
 			tit = UIDataUtil.getRepleaseStr(tit, uide.bEntity.Lvl);
 		}
 		
@@ -196,7 +196,7 @@ public class UIBuiding : UIPBase
         nameLab.text = uide.stbEnt.name();
 		
 		Database.Building maxEnt = data.DBuildings.maxLvl(uide.stbEnt.buildingId);
-		string upgradeMs = this.data.DTexts.getStrByTid("TID_POPUP_UPGRADE_TITLE");
+		string upgradeMs = data.DTexts.getStrByTid("TID_POPUP_UPGRADE_TITLE");
 		
 		// The bar is scaled against the top level's hit points, for example 600 of 1200 gives 0.5,
 		// so every level shares one scale.
@@ -222,9 +222,9 @@ public class UIBuiding : UIPBase
 				int checkTownhall = StorageStruct.my.getTownHallLvl();
 				
 				if(needTownHall > checkTownhall) {
-					string tmpUpgrade = this.data.DTexts.getStrByTid("TID_POPUP_UPGRADE_TITLE");
+					string tmpUpgrade = data.DTexts.getStrByTid("TID_POPUP_UPGRADE_TITLE");
 					upgradeNoteMS.text = UIDataUtil.getRepleaseStr(tmpUpgrade, uide.nextLvlBent.Lvl);					
-					string tips = this.data.DTexts.getStrByTid("TID_TOWN_HALL_LEVEL_TOO_LOW");
+					string tips = data.DTexts.getStrByTid("TID_TOWN_HALL_LEVEL_TOO_LOW");
                     upgradeNoteInfo.text = UIDataUtil.getRepleaseStr(tips, needTownHall);
 					
 					upgradeNote.SetActive(true);
@@ -252,7 +252,7 @@ public class UIBuiding : UIPBase
 		this.bloodLab.text = upgradeVal;
 		this.bloodBar.sliderValue = blood;
 
-		this.upgradeNeedMs.text = this.data.DTexts.getStrByTid("TID_UPGRADE_TIME");
+		this.upgradeNeedMs.text = data.DTexts.getStrByTid("TID_UPGRADE_TIME");
 		this.upgradeNeedVal.text = upgradeUnit;
 		// A line width of 0 lets the cost label size to its text instead of wrapping.
 		upBtnLab.lineWidth = 0;

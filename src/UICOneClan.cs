@@ -332,7 +332,7 @@ public class UICOneClan : UIPBase
             string titleStr = data.DTexts.getStrByTid("TID_ALLIANCE_LEAVE_CONFIRMATION_TITLE");
             string tStr = data.DTexts.getStrByTid("TID_ALLIANCE_LEAVE_CONFIRMATION");
             UIPAlert.self.viewType = UIPAlert.AlertViewType.Alert;
-            UIPAlert.self.initView(titleStr, tStr, sureExitAC);
+            UIPAlert.self.initView(titleStr, tStr, sureExitAC, null);
         }
         else
         {

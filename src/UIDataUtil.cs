@@ -3,7 +3,6 @@ using System.Collections;
 using UnityEngine;
 using Toolkit;
 using pumpkin.display;
-using RenviRo.Toolkit;
 using System.Text.RegularExpressions;
 using Database;
 using JsonFx.Json;
@@ -19,7 +18,8 @@ public class UIDataUtil
         Trap,
         Army,
         Hero,
-        Magic
+        Magic,
+        UnionTroop
     }
 
     public enum DataState
@@ -288,7 +288,7 @@ public class UIDataUtil
     /// Scaling applies only for positive width and height; otherwise the sprite keeps its fitted
     /// size.
     /// </summary>
-    public static void setUIImgAutoScale(UISprite spr, string imgName, float w, float h)
+    public static void setUIImgAutoScale(UISprite spr, string imgName, float w = 0, float h = 0)
     {
         Utl.setSpriteFit(spr, imgName);
 
@@ -298,7 +298,7 @@ public class UIDataUtil
         }
     }
 
-    public static void setUIImgLessenBy(UISprite spr, string imgName, float w, float h)
+    public static void setUIImgLessenBy(UISprite spr, string imgName, float w = 0, float h = 0)
     {
         Utl.setSpriteFit(spr, imgName);
 
@@ -2704,7 +2704,7 @@ public class UIDataUtil
     #region  swf操作
     public static void initAllBuidingSwf()
     {
-        ArrayList arl = Database.data.DBuildings.getKindList();
+        ArrayList arl = data.DBuildings.getKindList();
 
         foreach (Database.Building b in arl)
         {

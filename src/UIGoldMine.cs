@@ -89,7 +89,7 @@ public class UIGoldMine : UIBuiding {
             invokeCapacityVal();
 
             //容量非满，调用函数，累加容量
-            if( GLVar.currMode == GamMainMode.mode1 && goldProductVal < uide.bEntity.ResourceMax ){
+            if( GLVar.currMode == GLVar.Mode.normal && goldProductVal < uide.bEntity.ResourceMax ){
 
                 // Cancel any existing timer first, so reopening the panel does not stack a second
                 // repeating call.

@@ -620,7 +620,7 @@ public class UIPGuide : UIPBase
         clickCloseView();
     }
 
-    public void returnArrow(bool isReturnButton)
+    public void returnArrow(bool isReturnButton = true)
     {
         if (isReturnButton)
         {

@@ -120,7 +120,7 @@ public class UIPMyAnchor : UIPBase {
             Net.Client().getChats();
             Net.Client().top();
             Net.Client().mails();
-            Net.Client().getEmail();
+            Net.Client().getEmail(0);
             Net.Client().getActivity();
             if (StorageStruct.my.alliance.id > 0) {  
                 StAllianceMember member = StorageStruct.my.alliance.getMemberByUid(StorageStruct.my.id);

@@ -244,7 +244,7 @@ public class UIPSet : UIPBase {
 	
 	private void clickQuitGame(){
 					
-		UIPAlert.self.initView(string.Empty,"TID_tuichuqueren",quitGame);
+		UIPAlert.self.initView(string.Empty,"TID_tuichuqueren",quitGame,null);
 	}
 	
 	private void quitGame(object o){

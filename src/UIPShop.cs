@@ -111,7 +111,7 @@ public class UIPShop : UIPBase
 							ChannelIapppay.self.pay (orderIdY + "", costRMB, (billingId - 54), 1);
 							break;
 						case "gfanAnd":
-							string good = UIPShop.data.DTexts.getStrByTid (CommodityUniqueId);
+							string good = data.DTexts.getStrByTid (CommodityUniqueId);
 							// This channel takes the price scaled by ten, so a cost of 6 is passed
 							// as 60.
 							ChannelGfanAnd.self.pay (orderIdY + "", good, costRMB * 10);
@@ -341,7 +341,7 @@ public class UIPShop : UIPBase
 	
 	private void initTreaClassView (bool bo)
 	{
-		ArrayList lstByChannel = UIPShop.data.DBillingPackages.getLstByChannel (SCfg.channel);
+		ArrayList lstByChannel = data.DBillingPackages.getLstByChannel (SCfg.channel);
 		title.text = data.DTexts.getStrByTid ("TID_SHOP_CATEGORY_TREASURE");
 		if (bo) {
 			this.btnBack.SetActive (true);
@@ -352,7 +352,7 @@ public class UIPShop : UIPBase
 		// package count so indices continue.
 		this.initCameraListView ("Trea", lstByChannel, new InitCellCallDelegate (this.cellBuyDiaView), 0, false);
 		diaCount = lstByChannel.Count;
-		ArrayList allExceptDarkElixir = UIPShop.data.DResourcePacks.getAllExceptDarkElixir ();
+		ArrayList allExceptDarkElixir = data.DResourcePacks.getAllExceptDarkElixir ();
 		this.initCameraListView ("Trea", allExceptDarkElixir, new InitCellCallDelegate (this.cellBuyResView), diaCount, true);
 	}
 	
@@ -438,11 +438,11 @@ public class UIPShop : UIPBase
 		if (UIDataUtil.isInNewGuid ()) {
 			int actionData = UIDataUtil.getNewGuid ().ActionData;
 			ArrayList arrayList = new ArrayList ();
-			arrayList.Add (UIPShop.data.DBuildings.getById (actionData));
+			arrayList.Add (data.DBuildings.getById (actionData));
 			this.initCameraListView ("ResBuild", arrayList, new InitCellCallDelegate (this.cellBuild), 0, false);
 			UIPGuide.self.setNextArrow ();
 		} else {
-			ArrayList byBuildingClass = UIPShop.data.DBuildings.getByBuildingClass ("Worker", 1);
+			ArrayList byBuildingClass = data.DBuildings.getByBuildingClass ("Worker", 1);
 			int count = byBuildingClass.Count;
 			this.initCameraListView ("ResBuild", byBuildingClass, new InitCellCallDelegate (this.cellBuild), 0, false);
 			if (isRes) {
@@ -450,7 +450,7 @@ public class UIPShop : UIPBase
 				this.btnBack.SetActive (true);
 				// Worker buildings fill the list first, and resource buildings are appended after
 				// them; the builder-only view skips the append.
-				byBuildingClass = UIPShop.data.DBuildings.getByBuildingClass ("Resource", 1);
+				byBuildingClass = data.DBuildings.getByBuildingClass ("Resource", 1);
 				this.initCameraListView ("ResBuild", byBuildingClass, new InitCellCallDelegate (this.cellBuild), count, true);
 			} else {
 				title.text = data.DTexts.getStrByTid ("TID_SHOP_CATEGORY_BUILDERS");
@@ -503,7 +503,7 @@ public class UIPShop : UIPBase
 		initSecondView ();
 		title.text = data.DTexts.getStrByTid ("TID_SHOP_CATEGORY_DECOS");
 		this.btnBack.SetActive (true);
-		ArrayList all = UIPShop.data.DDecos.getAll ();
+		ArrayList all = data.DDecos.getAll ();
 		this.initCameraListView ("Deco", all, new InitCellCallDelegate (this.cellDeco), 0, false);
 	}
 	
@@ -529,13 +529,13 @@ public class UIPShop : UIPBase
 		if (UIDataUtil.isInNewGuid ()) {
 			int actionData = UIDataUtil.getNewGuid ().ActionData;
 			ArrayList arrayList = new ArrayList ();
-			arrayList.Add (UIPShop.data.DBuildings.getById (actionData));
+			arrayList.Add (data.DBuildings.getById (actionData));
 			this.initCameraListView ("ArmyBuild", arrayList, new InitCellCallDelegate (this.cellBuild), 0, false);
 			UIPGuide.self.setNextArrow ();
 		} else {
-			ArrayList byBuildingClass = UIPShop.data.DBuildings.getByBuildingClass ("Army", 1);
+			ArrayList byBuildingClass = data.DBuildings.getByBuildingClass ("Army", 1);
 			// The level-1 building with gid 15 is taken out of the army list outside the tutorial.
-			Building byGidLvl = UIPShop.data.DBuildings.getByGidLvl (15, 1);
+			Building byGidLvl = data.DBuildings.getByGidLvl (15, 1);
 			bool flag = byBuildingClass.Contains (byGidLvl);
 			if (flag) {
 				byBuildingClass.Remove (byGidLvl);
@@ -552,18 +552,18 @@ public class UIPShop : UIPBase
 		if (UIDataUtil.isInNewGuid ()) {
 			int actionData = UIDataUtil.getNewGuid ().ActionData;
 			ArrayList arrayList = new ArrayList ();
-			arrayList.Add (UIPShop.data.DBuildings.getById (actionData));
+			arrayList.Add (data.DBuildings.getById (actionData));
 			this.initCameraListView ("DefBuild", arrayList, new InitCellCallDelegate (this.cellBuild), 0, false);
 			UIPGuide.self.setNextArrow ();
 		} else {
-			ArrayList byBuildingClass = UIPShop.data.DBuildings.getByBuildingClass ("Wall", 1);
+			ArrayList byBuildingClass = data.DBuildings.getByBuildingClass ("Wall", 1);
 			int count = byBuildingClass.Count;
 			this.initCameraListView ("DefBuild", byBuildingClass, new InitCellCallDelegate (this.cellBuild), 0, false);
-			byBuildingClass = UIPShop.data.DBuildings.getByBuildingClass ("Defense", 1);
+			byBuildingClass = data.DBuildings.getByBuildingClass ("Defense", 1);
 			this.initCameraListView ("DefBuild", byBuildingClass, new InitCellCallDelegate (this.cellBuild), count, true);
 			// The offset grows with each appended group, so traps start after walls plus defenses.
 			count += byBuildingClass.Count;
-			byBuildingClass = UIPShop.data.DTraps.getAll ();
+			byBuildingClass = data.DTraps.getAll ();
 			this.initCameraListView ("DefBuild", byBuildingClass, new InitCellCallDelegate (this.cellTrap), count, true);
 		}
 	}
@@ -598,7 +598,7 @@ public class UIPShop : UIPBase
 			this.btnBack.SetActive (true);
 		}
 		UIGrid component = this.secWap.GetComponent<UIGrid> ();
-		ArrayList all = UIPShop.data.DShields.getAll ();
+		ArrayList all = data.DShields.getAll ();
 		this.initCameraListView ("Shield", all, new InitCellCallDelegate (this.cellShield), 0, false);
 	}
 	

@@ -5,6 +5,9 @@
 /// </summary>
 public class UISubstanceDataEntity
 {
+	// The values are data.DBuildings.FEATURE_*.
+	public enum FunctionType { info, cancel, upgrade, boost, trainTroops, research, collect, sell, finishNow, requestTroops, clan, remove, wallCanSelect, wallRotate, clanMail }
+
 	UIDataUtil.DataType curdt = UIDataUtil.DataType.None;
 	
 	UIDataUtil.DataState curds = UIDataUtil.DataState.Normal;
@@ -40,7 +43,7 @@ public class UISubstanceDataEntity
 				}
 				break;
 		}
-		if (GLVar.state == SceneBattleState.Attack)
+		if (GLVar.currMode == GLVar.Mode.fight)
 		{
 			result = false;
 		}
@@ -559,7 +562,7 @@ public class UISubstanceDataEntity
 							{
 								allowOprate.Remove(9);
 							}
-							else if (GLVar.currMode == SceneBattleState.Main)
+							else if (GLVar.currMode == GLVar.Mode.normal)
 							{
 								StAllianceMember selfamb = StorageStruct.my.alliance.getMemberByUid(StorageStruct.my.id);
 								if (selfamb != null && 1 == selfamb.post)
@@ -573,7 +576,7 @@ public class UISubstanceDataEntity
 							}
 							break;
 						case (int)EBuildingType.WallBuilding:
-							if (GLVar.currMode == SceneBattleState.Main)
+							if (GLVar.currMode == GLVar.Mode.normal)
 							{
 								if (this.isSelectedWall)
 								{
@@ -1029,7 +1032,7 @@ public class UISubstanceDataEntity
 	public long getEndTimeForSpeed()
 	{
 		long endtime = 0L;
-		if (GLVar.currMode == SceneBattleState.Main)
+		if (GLVar.currMode == GLVar.Mode.normal)
 		{
 			switch (this.stbEnt.buildingId)
 			{

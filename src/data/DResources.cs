@@ -30,7 +30,7 @@ namespace data
 
 	public const string DarkElixir="DarkElixir";
 
-	private static Resources _data;
+	private static Database.Resources _data;
 		private static Hashtable _map = new Hashtable ();
 		private static Hashtable _mapName = new Hashtable ();
 		public static void Clear ()
@@ -42,13 +42,13 @@ namespace data
 			_mapName.Clear ();
 		}
 
-	private static Resources data ()
+	private static Database.Resources data ()
 	{
 				if (_data != null) {
 						return _data;
 				}
 				byte[] value = fread ("resources");
-				_data = Resources.readInstance (new B2Input (value));
+				_data = Database.Resources.readInstance (new B2Input (value));
 				foreach (Database.Resource r in _data.datas) {
 						_map [r.ID] = r;
 				}

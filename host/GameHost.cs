@@ -1,0 +1,313 @@
+// The start: does the engine's part for the game's scripts, as a scene and its prefabs would.
+// It builds the scene objects that the code expects, registers a prefab builder for each
+// Resources path that the code loads, runs frames and turns typed commands into the touches
+// and clicks that the screen would deliver.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+
+public static class GameHost
+{
+    public static GameObject UiRoot;
+
+    /// <summary>Inspector GameObject fields that hold a template for cells or sub-views.</summary>
+    static readonly Dictionary<string, Type> Templates = new Dictionary<string, Type>
+    {
+        { "CellEmail.prefableAttackArmy", typeof(CellMailFightArmy) },
+        { "CellTask.prefableExpRes", typeof(UICResExpEffect) },
+        { "UICChat.chatPreable", typeof(CellChat) },
+        { "UICSearchClan.prefableClan", typeof(CellClan) },
+        { "UICOneClan.prefableOCMember", typeof(CellClanMembers) },
+        { "UICreateSpell.prefableTraining", typeof(CellTrainingArmy) },
+        { "UICreateSpell.prefableOwn", typeof(CellOwnArmy) },
+        { "UICreateSpell.prefableCreate", typeof(CellBarrackArmy) },
+        { "UICreateSpell.prefableUIC", typeof(UICSpellInfo) },
+        { "UIMainBotAnchor.preBotBtn", typeof(CellMainBotBtn) },
+        { "UIOwnerAC.prefabelIconObj", typeof(CellChooseACIcon) },
+        { "UIOwnerAC.prefableUISAC", typeof(UICSearchClan) },
+        { "UIOwnerAC.prefableUIOAC", typeof(UICOneClan) },
+        { "UIPActivity.prefableActivityObj", typeof(CellActivity) },
+        { "UIPActivity.prefableExpRes", typeof(UICResExpEffect) },
+        { "UIPAttackEnd.prefableLostArmy", typeof(CellLostArmys) },
+        { "UIPAttackTarget.prefableArmy", typeof(CellAttArmy) },
+        { "UIPBeFightedNote.bfdPrefableObj", typeof(CellFighedScore) },
+        { "UIPMail.cellMailObj", typeof(CellEmail) },
+        { "UIPMail.cellPlayMailObj", typeof(CellPlayerMail) },
+        { "UIPMail.prefableUIOAC", typeof(UICOneClan) },
+        { "UIPMyAnchor.prefableUIChat", typeof(UICChat) },
+        { "UIPRank.cellTopPlayer", typeof(CellTopPlayer) },
+        { "UIPRank.cellTopClan", typeof(CellTopClan) },
+        { "UIPRank.prefableUIOAC", typeof(UICOneClan) },
+        { "UIPRank.prefableUISAC", typeof(UICSearchClan) },
+        { "UIPSet.prefabeLanguage", typeof(CellLanguage) },
+        { "UIPShop.prefabOneShop", typeof(CellShop2) },
+        { "UIPVisit.prefableVW2", typeof(CellOwnArmy) },
+        { "UISpellForge.prefableOwn", typeof(CellOwnArmy) },
+        { "UISpellForge.prefableUnlock", typeof(CellUnLock) },
+        { "UITownHall.prefableUnlock", typeof(CellUnLock) },
+        { "UITrHResearch.prefableTroop", typeof(CellTroopResearch) },
+        { "UITrHResearch.prefableUIC", typeof(UICCharacter) },
+        { "UITrHResearch.prefableUICSpell", typeof(UICSpellInfo) },
+        { "UITroopHourse.prefableArmy", typeof(CellOwnArmy) },
+        { "UIBarrackTrain.prefableTraining", typeof(CellTrainingArmy) },
+        { "UIBarrackTrain.prefableOwn", typeof(CellOwnArmy) },
+        { "UIBarrackTrain.prefableCreate", typeof(CellBarrackArmy) },
+        { "UIBarrackTrain.prefableUIC", typeof(UICCharacter) },
+    };
+
+    /// <summary>Fields that the code fills itself at run time: a scene leaves them empty.</summary>
+    static readonly HashSet<string> RuntimeFields = new HashSet<string>
+    {
+        "fc", "sfWorker", "sRole", "target", "leader", "m_NearestUnit", "m_currNearestUnit", "tempTarget",
+        "role", "_aiPath", "toUnit", "mapUnit", "moveInOutTW", "explosionMovieClip", "shadow", "_movieClip",
+    };
+
+    /// <summary>Footprint (tiles a side) of each building prefab.</summary>
+    static readonly Dictionary<string, int> Sizes = new Dictionary<string, int>
+    {
+        { "Town_Hall", 4 }, { "Goblin_main_building", 4 }, { "Troop_Housing", 5 }, { "Laboratory", 4 },
+        { "Bow", 4 }, { "Wall", 1 }, { "Worker_Building", 2 }, { "Tesla_Tower", 2 }, { "Communications_mast", 2 },
+    };
+
+    static readonly Dictionary<string, Type> Prefabs = new Dictionary<string, Type>
+    {
+        { "buildings/Prefab/Air_Defense", typeof(SAir_Defense) }, { "buildings/Prefab/Alliance_Castle", typeof(SAlliance_Castle) },
+        { "buildings/Prefab/Archer_Tower", typeof(SArcher_Tower) }, { "buildings/Prefab/Barrack", typeof(SBarrack) },
+        { "buildings/Prefab/Bow", typeof(SBow) }, { "buildings/Prefab/Cannon", typeof(SCannon) },
+        { "buildings/Prefab/Communications_mast", typeof(CommunicationsMast) }, { "buildings/Prefab/Elixir_Pump", typeof(SElixir_Pump) },
+        { "buildings/Prefab/Elixir_Storage", typeof(SElixir_Storage) }, { "buildings/Prefab/Goblin_hut", typeof(GoblinHut) },
+        { "buildings/Prefab/Goblin_main_building", typeof(STown_Hall) }, { "buildings/Prefab/Gold_Mine", typeof(SGold_Mine) },
+        { "buildings/Prefab/Gold_Storage", typeof(SGold_Storage) }, { "buildings/Prefab/Laboratory", typeof(SLaboratory) },
+        { "buildings/Prefab/Mortar", typeof(SMortar) }, { "buildings/Prefab/Spell_Forge", typeof(SSpell_Forge) },
+        { "buildings/Prefab/Tesla_Tower", typeof(STesla_Tower) }, { "buildings/Prefab/Town_Hall", typeof(STown_Hall) },
+        { "buildings/Prefab/Troop_Housing", typeof(STroop_Housing) }, { "buildings/Prefab/Wall", typeof(Wall) },
+        { "buildings/Prefab/Wizard_Tower", typeof(SWizard_Tower) }, { "buildings/Prefab/Worker_Building", typeof(SWorker_Building) },
+        { "characters/Union", typeof(SFUnion) }, { "characters/archer", typeof(SFArcher) }, { "characters/balloon", typeof(SFBalloon) },
+        { "characters/barbarian", typeof(SFBarbarian) }, { "characters/die", typeof(SFCharacterDie) }, { "characters/dragon", typeof(SFDragon) },
+        { "characters/giant", typeof(SFGiant) }, { "characters/goblin", typeof(SFGoblin) }, { "characters/healer", typeof(SFHealer) },
+        { "characters/pekka", typeof(SFPekka) }, { "characters/wallBreaker", typeof(SFWallBreaker) }, { "characters/wizard", typeof(SFWizard) },
+        { "characters/worker", typeof(SFWorker) },
+        { "fight/EffectBalloon", typeof(EffectBalloon) }, { "fight/EffectDragon_hit", typeof(EffectDragon_hit) },
+        { "fight/EffectZhuangji", typeof(EffectZhuangji) }, { "fight/Explosion_1", typeof(EffectExplosion_1) },
+        { "fight/Explosion_2", typeof(MovieClipBehaviour) }, { "fight/LighningStorm_area_effect", typeof(EffectBase) },
+        { "fight/Smoke_s1", typeof(EffectSmoke_s1) }, { "fight/Smoke_s3", typeof(EffectSmoke_s3) }, { "fight/Smoke_s4", typeof(EffectSmoke_s4) },
+        { "fight/bullet", typeof(FBullet) }, { "fight/healer_rings", typeof(EffectHealer_rings) }, { "fight/hit", typeof(EffectHit) },
+        { "fight/magic", typeof(FMagic) }, { "obstacies/Prefab/TombStone", typeof(STombStone) },
+        { "ui/Prefab/RangePanel", typeof(RangePanel) }, { "ui/prefab/Drift", typeof(Drift) }, { "ui/prefab/Edge", typeof(EdgeObj) },
+        { "ui/prefab/Fence_const", typeof(FenceConst) },
+    };
+
+    /// <summary>Builds the scene: the objects that the game's scene holds, with every panel under the UI root.</summary>
+    public static void Build()
+    {
+        foreach (KeyValuePair<string, Type> p in Prefabs)
+        {
+            KeyValuePair<string, Type> e = p;
+            Engine.RegisterPrefab(e.Key, () => MakePrefab(e.Key, e.Value));
+        }
+        foreach (string name in new[] { "fight/Haste_rangeRing", "fight/HealingWave_rangeRing", "fight/Jump_rangeRing",
+            "fight/LighningStorm_rangeRing", "ui/prefab/Twpos" })
+        {
+            string n = name;
+            Engine.RegisterPrefab(n, () => new GameObject(n.Substring(n.LastIndexOf('/') + 1)));
+        }
+        Engine.PrefabResolver = ResolvePrefab;
+
+        SCfg cfg = Add<SCfg>(new GameObject("SCfg"));
+        cfg.mainCamera.gameObject.AddComponent<Camera>();
+        cfg.mainCamera.gameObject.AddComponent<AudioSource>();
+        cfg.emptyObj.transform.parent = cfg.town.transform;
+        Add<AstarPath>(new GameObject("AstarPath"));
+        Add<TaklingData>(new GameObject("TaklingData"));
+        Add<MyUIDragObject>(new GameObject("MyUIDragObject"));
+        foreach (Type t in new[] { typeof(ChannelNduoa), typeof(ChannelUCAnd), typeof(Channel91And), typeof(Channel91Ios),
+            typeof(Channel25PP), typeof(ChannelMI), typeof(ChannelDownjoy), typeof(ChannelIapppay), typeof(ChannelGfanAnd) })
+        {
+            Add(new GameObject(t.Name), t);
+        }
+
+        UiRoot = new GameObject("UI Root");
+        Add<UIRootCameraScroll>(UiRoot);
+        NPanelManager manager = Add<NPanelManager>(new GameObject("NPanelManager"));
+        manager.uiPanelRoot.parent = UiRoot.transform;
+        manager.panelPath = "panels/";
+        foreach (Type t in typeof(NAbsPanel).Assembly.GetTypes()
+            .Where(t => typeof(NAbsPanel).IsAssignableFrom(t) && !t.IsAbstract && !t.Name.StartsWith("UIC"))
+            .OrderBy(t => t.Name))
+        {
+            string name = t == typeof(UIPLoading) ? "PanelLoading" : t == typeof(UIPSet) ? "Panel_Set" : t.Name;
+            GameObject go = new GameObject(name);
+            go.transform.parent = manager.uiPanelRoot;
+            go.SetActive(false);
+            Add(go, t);
+        }
+        Add<Main>(new GameObject("Main")).mode = GLVar.Mode.normal;
+    }
+
+    static GameObject ResolvePrefab(string path)
+    {
+        string name = path.Substring(path.LastIndexOf('/') + 1);
+        if (path.StartsWith("obstacies/Prefab/")) return MakePrefab(path, typeof(SObstacle));
+        if (path.StartsWith("decos/Prefab/")) return MakePrefab(path, typeof(SDeco));
+        if (path.StartsWith("traps/Prefab/")) return MakePrefab(path, typeof(STrap));
+        if (path.StartsWith("ui/prefab/")) return MakePrefab(path, typeof(SFCharacter).Assembly.GetType("SF" + char.ToUpper(name[0]) + name.Substring(1)) ?? typeof(SFBarbarian));
+        return null;
+    }
+
+    static GameObject MakePrefab(string path, Type component)
+    {
+        string name = path.Substring(path.LastIndexOf('/') + 1);
+        GameObject go = new GameObject(name);
+        Component c = Add(go, component);
+        SMapUnit unit = c as SMapUnit;
+        if (unit != null)
+        {
+            int size;
+            unit.tiled._num = Sizes.TryGetValue(name, out size) ? size : (path.StartsWith("buildings/") ? 3 : 2);
+        }
+        return go;
+    }
+
+    public static T Add<T>(GameObject go) where T : Component
+    {
+        return (T)Add(go, typeof(T));
+    }
+
+    /// <summary>Adds a component with its scene data: each empty inspector field gets a blank child named after it.</summary>
+    public static Component Add(GameObject go, Type type)
+    {
+        Component c = go.AddComponent(type);
+        Wire(c, 0);
+        return c;
+    }
+
+    static void Wire(Component c, int depth)
+    {
+        for (Type t = c.GetType(); t != null && t.Assembly == typeof(NAbsPanel).Assembly && t.Namespace == null; t = t.BaseType)
+        {
+            if (t == typeof(MonoBehaviour) || t == typeof(UIEventListener)) break;
+            foreach (FieldInfo f in t.GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
+            {
+                if (f.GetValue(c) != null || RuntimeFields.Contains(f.Name)) continue;
+                Type ft = f.FieldType;
+                Type template;
+                if (ft == typeof(GameObject))
+                {
+                    GameObject child = Child(c, f.Name);
+                    if (Templates.TryGetValue(t.Name + "." + f.Name, out template))
+                    {
+                        child.SetActive(false);
+                        Add(child, template);
+                    }
+                    f.SetValue(c, child);
+                }
+                else if (ft == typeof(Transform))
+                {
+                    f.SetValue(c, Child(c, f.Name).transform);
+                }
+                else if (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract && depth < 3
+                    && !typeof(SFUnit).IsAssignableFrom(ft) && !typeof(NAbsPanel).IsAssignableFrom(ft))
+                {
+                    Component child = Child(c, f.Name).AddComponent(ft);
+                    Wire(child, depth + 1);
+                    f.SetValue(c, child);
+                }
+                else if (ft == typeof(AnimationCurve))
+                {
+                    f.SetValue(c, AnimationCurve.Linear(0, 0, 1, 1));
+                }
+            }
+        }
+    }
+
+    static GameObject Child(Component c, string name)
+    {
+        GameObject child = new GameObject(name);
+        child.transform.parent = c.transform;
+        return child;
+    }
+
+    // ---------------------------------------------------------------- commands
+
+    /// <summary>Runs one typed command; returns what it prints. "wait" is handled by the caller.</summary>
+    public static string Command(string line)
+    {
+        string[] a = line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+        if (a.Length == 0) return "";
+        switch (a[0])
+        {
+            case "click":
+                return Send(a, a.Length > 2 ? a[2] : "OnClick", null);
+            case "press":
+                Send(a, "OnPress", true);
+                return Send(a, "OnPress", false);
+            case "drag":
+            {
+                string[] xy = a.Length > 2 ? a[2].Split(' ') : new string[0];
+                if (xy.Length < 2) return "usage: drag PATH X Y";
+                return Send(a, "OnDrag", new Vector2(float.Parse(xy[0]), float.Parse(xy[1])));
+            }
+            case "type":
+            {
+                GameObject go = Engine.FindPath(a.Length > 1 ? a[1] : "");
+                UIInput input = go == null ? null : go.GetComponent<UIInput>();
+                if (input == null) return "no input at " + (a.Length > 1 ? a[1] : "");
+                input.text = a.Length > 2 ? a[2] : "";
+                return "";
+            }
+            case "tap":
+                return a.Length > 2 ? Tap(float.Parse(a[1]), float.Parse(a[2])) : "usage: tap X Y";
+            case "show":
+                return Show();
+            default:
+                return "unknown command: " + a[0];
+        }
+    }
+
+    static string Send(string[] a, string method, object arg)
+    {
+        GameObject go = Engine.FindPath(a.Length > 1 ? a[1] : "");
+        if (go == null) return "no object at " + (a.Length > 1 ? a[1] : "");
+        if (arg == null) go.SendMessage(method, SendMessageOptions.DontRequireReceiver);
+        else go.SendMessage(method, arg, SendMessageOptions.DontRequireReceiver);
+        return "";
+    }
+
+    /// <summary>A tap on map tile (x, y): the point under it becomes the camera's last hit, then the background is clicked.</summary>
+    public static string Tap(float x, float y)
+    {
+        Transform e = SCfg.self.emptyObj.transform;
+        e.localPosition = STown.getByXy(x, y) + new Vector3(0, 777, 0);
+        RaycastHit hit = new RaycastHit();
+        hit.point = e.position;
+        MyMainCamera.lastHit = hit;
+        SCfg.self.background.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+        return "";
+    }
+
+    /// <summary>The active panels, each with the text of its active labels.</summary>
+    public static string Show()
+    {
+        StringBuilder sb = new StringBuilder();
+        foreach (NAbsPanel p in NPanelManager.self.uiPanelRoot.GetComponentsInChildren<NAbsPanel>())
+        {
+            if (!p.gameObject.activeInHierarchy) continue;
+            sb.Append("[").Append(p.name).Append("]\n");
+            foreach (UILabel l in p.GetComponentsInChildren<UILabel>())
+            {
+                if (l.gameObject.activeInHierarchy && !string.IsNullOrEmpty(l.text))
+                    sb.Append("  ").Append(l.name).Append(": ").Append(l.text).Append('\n');
+            }
+        }
+        return sb.ToString();
+    }
+
+    /// <summary>Runs frames for the given seconds of game time (real time is the caller's business).</summary>
+    public static void Run(float seconds, float frame = 1f / 30)
+    {
+        for (float t = 0; t < seconds; t += frame) Engine.Frame(frame);
+    }
+}
