@@ -62,7 +62,7 @@ public static class GameHost
     static readonly HashSet<string> RuntimeFields = new HashSet<string>
     {
         "fc", "sfWorker", "sRole", "target", "leader", "m_NearestUnit", "m_currNearestUnit", "tempTarget",
-        "role", "_aiPath", "toUnit", "mapUnit", "moveInOutTW", "explosionMovieClip", "shadow", "_movieClip",
+        "_aiPath", "toUnit", "mapUnit", "moveInOutTW", "explosionMovieClip", "_movieClip",
     };
 
     /// <summary>Footprint (tiles a side) of each building prefab.</summary>
@@ -161,12 +161,33 @@ public static class GameHost
     {
         string name = path.Substring(path.LastIndexOf('/') + 1);
         GameObject go = new GameObject(name);
+        if (component != typeof(MovieClipBehaviour) && (typeof(EffectBase).IsAssignableFrom(component) || component == typeof(FenceConst)
+            || component == typeof(SFCharacterDie)))
+        {
+            go.AddComponent<MovieClipBehaviour>();
+        }
+        if (typeof(SFCharacter).IsAssignableFrom(component))
+        {
+            go.AddComponent<Reposition>();
+            go.AddComponent<SAIPath>();
+        }
         Component c = Add(go, component);
         SMapUnit unit = c as SMapUnit;
         if (unit != null)
         {
             int size;
             unit.tiled._num = Sizes.TryGetValue(name, out size) ? size : (path.StartsWith("buildings/") ? 3 : 2);
+            GameObject sprite = new GameObject("mainSprite");
+            sprite.transform.parent = unit.mainPanel.transform;
+            sprite.AddComponent<MovieClipBehaviour>();
+        }
+        STroop_Housing camp = c as STroop_Housing;
+        if (camp != null)
+        {
+            for (int i = 0; i < 4; i++)
+            {
+                new GameObject("point" + i).transform.parent = camp.standingPanel.transform;
+            }
         }
         return go;
     }
@@ -179,8 +200,11 @@ public static class GameHost
     /// <summary>Adds a component with its scene data: each empty inspector field gets a blank child named after it.</summary>
     public static Component Add(GameObject go, Type type)
     {
+        bool active = go.activeSelf;
+        go.SetActive(false);
         Component c = go.AddComponent(type);
         Wire(c, 0);
+        go.SetActive(active);
         return c;
     }
 
@@ -211,7 +235,9 @@ public static class GameHost
                 else if (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract && depth < 3
                     && !typeof(SFUnit).IsAssignableFrom(ft) && !typeof(NAbsPanel).IsAssignableFrom(ft))
                 {
-                    Component child = Child(c, f.Name).AddComponent(ft);
+                    GameObject holder = Child(c, f.Name);
+                    if (ft == typeof(ERole) || ft == typeof(SRole)) holder.AddComponent<MovieClipBehaviour>();
+                    Component child = holder.AddComponent(ft);
                     Wire(child, depth + 1);
                     f.SetValue(c, child);
                 }

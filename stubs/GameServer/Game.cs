@@ -97,6 +97,11 @@ namespace GameServer
         public readonly Dictionary<int, Report> reports = new Dictionary<int, Report>();
         /// <summary>The stored second village, always there to find, attack and visit.</summary>
         public readonly User rival;
+        /// <summary>
+        /// New users start the new-user guide (step 1) in a village with only a Town_Hall, a
+        /// builder hut, a gold mine and obstacles: set by GAME_SERVER_GUIDE=1.
+        /// </summary>
+        public bool guided = Environment.GetEnvironmentVariable("GAME_SERVER_GUIDE") == "1";
         int nextUserId = 1001, nextId = 1;
         readonly Random rnd = new Random(7);
 
@@ -210,11 +215,11 @@ namespace GameServer
             x.u.points = 100;
             x.u.music = true;
             x.u.soundEffect = true;
-            x.u.guide = 0;
+            x.u.guide = guided && uuid != "rival-village" ? 1 : 0;
             x.u.randomName = randomName();
             x.u.lastBuildObstaclesDate = Now();
             x.lastLogin = Now();
-            starterVillage(x);
+            if (x.u.guide > 0) guideVillage(x); else starterVillage(x);
             firstTasks(x);
             users[uuid] = x;
             return x;
@@ -346,7 +351,8 @@ namespace GameServer
         /// <summary>Experience and levels as the client counts them (UIDataUtil.addUserExp).</summary>
         void addExp(User x, int exp)
         {
-            if (tables.expLevels.Count == 0 || exp <= 0) return;
+            if (exp <= 0) return;
+            if (tables.expLevels.Count == 0) { x.u.exp += exp; return; }
             int max = tables.expLevels.Max(l => l.ID);
             if (x.u.lvl >= max) return;
             x.u.exp += exp;

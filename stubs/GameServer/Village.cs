@@ -35,15 +35,31 @@ namespace GameServer
                 slot++;
             }
             List<int> obs = tables.ObstacleIds();
-            int[][] corners = { new[] {2, 2}, new[] {35, 3}, new[] {3, 35}, new[] {34, 34} };
-            for (int i = 0; i < corners.Length; i++)
+            int[][] places = { new[] {35, 3}, new[] {3, 35}, new[] {34, 34}, new[] {9, 2}, new[] {2, 9}, new[] {2, 2} };
+            int i = 0;
+            foreach (int[] p in places)
             {
+                if (i == 4) break;
+                if (overlapsCastle(p, 3)) continue;
                 Obs b = new Obs();
-                b.n = new NObstacle { id = NextId(), obstacleId = obs[i % obs.Count], uid = x.u.id, x = corners[i][0], y = corners[i][1] };
+                b.n = new NObstacle { id = NextId(), obstacleId = obs[i % obs.Count], uid = x.u.id, x = p[0], y = p[1] };
                 x.obstacles.Add(b);
+                i++;
             }
             x.troops[1] = 10;
             x.troops[2] = 5;
+        }
+
+        /// <summary>The village the guide starts from; its steps build on fixed tiles right of and below the Town_Hall.</summary>
+        void guideVillage(User x)
+        {
+            addBuilding(x, DataGid.TownHall, 17, 17);
+            addBuilding(x, DataGid.WorkerBuilding, 12, 18);
+            addBuilding(x, DataGid.GoldMine, 11, 12);
+            List<int> obs = tables.ObstacleIds();
+            int[][] places = { new[] {35, 3}, new[] {3, 35}, new[] {34, 34}, new[] {9, 2} };
+            for (int i = 0; i < places.Length; i++)
+                x.obstacles.Add(new Obs { n = new NObstacle { id = NextId(), obstacleId = obs[i % obs.Count], uid = x.u.id, x = places[i][0], y = places[i][1] } });
         }
 
         /// <summary>A starter slot that no building of the village covers yet.</summary>
@@ -56,10 +72,10 @@ namespace GameServer
         }
 
         /// <summary>The client puts a broken clan castle at globals 101/102 when the village has none.</summary>
-        bool overlapsCastle(int[] s)
+        bool overlapsCastle(int[] s, int size = 6)
         {
             int gx = tables.Global(101, -100), gy = tables.Global(102, -100);
-            return gx + 4 > s[0] && s[0] + 6 > gx && gy + 4 > s[1] && s[1] + 6 > gy;
+            return gx + 4 > s[0] && s[0] + size > gx && gy + 4 > s[1] && s[1] + size > gy;
         }
 
         Bld addBuilding(User x, int gid, int px, int py)
@@ -535,6 +551,7 @@ namespace GameServer
                     NAttackMail m = me.attackMails.Find(z => z.id == mailId);
                     User t = m == null ? null : UserById(m.enemyUserId);
                     if (t == null) { rs.succ = -2; return true; }
+                    m.canRevenge = false;
                     s.target = t;
                     s.npcId = 0;
                     targetReply(t, o, false);
@@ -831,7 +848,7 @@ namespace GameServer
             m.robGold = rep.gold;
             m.robElixir = rep.elixir;
             m.robDarkElixir = rep.dark;
-            m.robPoint = -delta;
+            m.robPoint = Math.Abs(delta);       // lost on a defeat, won on a defence: the mail shows the sign
             m.star = rep.star;
             m.createTime = Now();
             m.point = me.u.points;

@@ -1,7 +1,8 @@
 // Stands in for the A* Pathfinding Project 3.x AstarPath component: holds the one grid graph of the
-// village map (see GridGraph), rebuilds it on Scan() and UpdateGraphs(), and computes each path
-// started with StartPath on the next engine frame, then runs its callback.
+// village map (see GridGraph), rebuilds it on Scan() and UpdateGraphs(), and in its Update computes
+// the paths started with StartPath since the last frame, then runs their callbacks.
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using Pathfinding;
 
@@ -10,6 +11,7 @@ public class AstarPath : MonoBehaviour
     public static AstarPath active;
 
     public AstarData astarData = new AstarData();
+    private List<Path> queue = new List<Path>();
 
     public AstarPath()
     {
@@ -42,34 +44,43 @@ public class AstarPath : MonoBehaviour
 
     public static void StartPath(Path p)
     {
-        Engine.Post(delegate { Complete(p); });
+        if (active == null)
+        {
+            Debug.LogError("There is no AstarPath object in the scene");
+            return;
+        }
+        active.queue.Add(p);
     }
 
-    private static void Complete(Path p)
+    // Paths started during this frame's callbacks wait for the next frame.
+    private void Update()
     {
-        if (!p.error)
+        List<Path> due = queue;
+        queue = new List<Path>();
+        foreach (Path p in due)
         {
-            ABPath ab = p as ABPath;
-            if (active == null || ab == null)
+            if (!p.error)
             {
-                p.Error();
-                p.errorLog = "No AstarPath in the scene";
-                Debug.LogError(p.errorLog);
+                ABPath ab = p as ABPath;
+                if (ab != null)
+                {
+                    astarData.gridGraph.Search(ab);
+                }
+                else
+                {
+                    p.Error();
+                }
             }
-            else
+            if (p.callback != null)
             {
-                active.astarData.gridGraph.Search(ab);
-            }
-        }
-        if (p.callback != null)
-        {
-            try
-            {
-                p.callback(p);
-            }
-            catch (Exception e)
-            {
-                Debug.LogError(e);
+                try
+                {
+                    p.callback(p);
+                }
+                catch (Exception e)
+                {
+                    Debug.LogError(e);
+                }
             }
         }
     }

@@ -2,6 +2,7 @@
 // (UIEventListener, UIInput, UICheckbox, UISlider, UISliderColors, UIPopupList, UIButtonScale,
 // UIButtonOffset, UIButtonSound, UICamera, UIAnchor, UIViewport, UIDraggableCamera, UIDragCamera).
 // Headless there is no touch: the host sends OnClick/OnPress/... by message, as UICamera would.
+// Optional references (null: none) are properties, so the engine's scene-data wiring leaves them null.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -32,10 +33,10 @@ public class UICheckbox : MonoBehaviour
 {
 	public delegate void OnStateChange(bool state);
 
-	public Transform radioButtonRoot;
+	public Transform radioButtonRoot { get; set; }
 	public OnStateChange onStateChange;
 	/// <summary>Scene data: the object told of each change, by functionName(bool).</summary>
-	public GameObject eventReceiver;
+	public GameObject eventReceiver { get; set; }
 	public string functionName = "OnActivate";
 
 	bool mChecked;
@@ -100,7 +101,7 @@ public class UISlider : IgnoreTimeScale
 /// <summary>Colours the sprite by the slider's value, from red through yellow to green.</summary>
 public class UISliderColors : MonoBehaviour
 {
-	public UISprite sprite;
+	public UISprite sprite { get; set; }
 
 	protected void Update()
 	{
@@ -130,7 +131,7 @@ public class UIPopupList : MonoBehaviour
 // UIButtonOffestCall) do the work.
 public class UIButtonScale : MonoBehaviour
 {
-	public Transform tweenTarget;
+	public Transform tweenTarget { get; set; }
 	public Vector3 hover = new Vector3(1.1f, 1.1f, 1.1f);
 	public Vector3 pressed = new Vector3(1.05f, 1.05f, 1.05f);
 	public float duration = 0.2f;
@@ -138,7 +139,7 @@ public class UIButtonScale : MonoBehaviour
 
 public class UIButtonOffset : MonoBehaviour
 {
-	public Transform tweenTarget;
+	public Transform tweenTarget { get; set; }
 	public Vector3 hover = Vector3.zero;
 	public Vector3 pressed = new Vector3(2f, -2f, 0f);
 	public float duration = 0.2f;
@@ -154,14 +155,14 @@ public class UICamera : MonoBehaviour
 
 public class UIAnchor : MonoBehaviour
 {
-	public Camera uiCamera;
+	public Camera uiCamera { get; set; }
 }
 
 public class UIViewport : MonoBehaviour
 {
-	public Camera sourceCamera;
-	public Transform topLeft;
-	public Transform bottomRight;
+	public Camera sourceCamera { get; set; }
+	public Transform topLeft { get; set; }
+	public Transform bottomRight { get; set; }
 	public float fullSize = 1f;
 }
 
@@ -172,5 +173,5 @@ public class UIDraggableCamera : IgnoreTimeScale
 
 public class UIDragCamera : IgnoreTimeScale
 {
-	public UIDraggableCamera draggableCamera;
+	public UIDraggableCamera draggableCamera { get; set; }
 }

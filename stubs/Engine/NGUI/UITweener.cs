@@ -1,6 +1,7 @@
 // Stands in for NGUI 2.x (Tasharen Entertainment): IgnoreTimeScale, the tweens (UITweener,
 // TweenPosition, TweenScale, TweenAlpha) and SpringPosition. A tween moves its value from `from` to
 // `to` over `duration` in Update, then calls onFinished and sends callWhenFinished to eventReceiver.
+// Optional references (null: none) are properties, so the engine's scene-data wiring leaves them null.
 using UnityEngine;
 
 public class IgnoreTimeScale : MonoBehaviour { }
@@ -15,7 +16,7 @@ public abstract class UITweener : IgnoreTimeScale
 	public Style style = Style.Once;
 	public float delay;
 	public float duration = 1f;
-	public GameObject eventReceiver;
+	public GameObject eventReceiver { get; set; }
 	public string callWhenFinished;
 	public OnFinished onFinished;
 

@@ -1,5 +1,6 @@
 // Stands in for NGUI 2.x (Tasharen Entertainment): widgets (UIWidget, UISprite, UISlicedSprite,
 // UITiledSprite, UILabel), UIAtlas, UIPanel and UIDrawCall. Nothing is drawn: they hold their state.
+// Optional references (null: none) are properties, so the engine's scene-data wiring leaves them null.
 using UnityEngine;
 
 public abstract class UIWidget : MonoBehaviour
@@ -22,7 +23,7 @@ public abstract class UIWidget : MonoBehaviour
 
 public class UISprite : UIWidget
 {
-	public UIAtlas atlas;
+	public UIAtlas atlas { get; set; }
 	public string spriteName;
 
 	/// <summary>The atlas entry of spriteName (with no atlas, an entry of the default size).</summary>
