@@ -31,7 +31,7 @@ namespace GameServer
         public static Server Start(int port, Game game = null)
         {
             Server s = new Server(game);
-            s.listener = new TcpListener(IPAddress.Loopback, port);
+            s.listener = new TcpListener(IPAddress.Parse(Environment.GetEnvironmentVariable("GAME_SERVER_HOST") ?? "127.0.0.1"), port);
             s.listener.Start();
             s.Port = ((IPEndPoint)s.listener.LocalEndpoint).Port;
             Thread t = new Thread(s.acceptLoop);

@@ -19,7 +19,8 @@ public static class Scene
     {
         if (started) return;
         started = true;
-        Environment.SetEnvironmentVariable("GAME_SERVER_HOST", "127.0.0.1");
+        if (Environment.GetEnvironmentVariable("GAME_SERVER_HOST") == null)
+            Environment.SetEnvironmentVariable("GAME_SERVER_HOST", "127.0.0.1");
         string persist = Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId);
         Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", persist);
         server::GameServer.Server.Shared();

@@ -11,7 +11,7 @@ public class ServerTests
 {
     static GameServer.Server Start()
     {
-        Environment.SetEnvironmentVariable("GAME_SERVER_HOST", "127.0.0.1");
+        if (Environment.GetEnvironmentVariable("GAME_SERVER_HOST") == null) Environment.SetEnvironmentVariable("GAME_SERVER_HOST", "127.0.0.1");
         return GameServer.Server.Shared();
     }
 
