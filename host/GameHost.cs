@@ -43,6 +43,8 @@ public static class GameHost
         { "UIPRank.prefableUIOAC", typeof(UICOneClan) },
         { "UIPRank.prefableUISAC", typeof(UICSearchClan) },
         { "UIPSet.prefabeLanguage", typeof(CellLanguage) },
+        { "UIPTask.taskPrefable", typeof(CellTask) },
+        { "UIPShop.firstPrefab", typeof(CellShop1) },
         { "UIPShop.prefabOneShop", typeof(CellShop2) },
         { "UIPVisit.prefableVW2", typeof(CellOwnArmy) },
         { "UISpellForge.prefableOwn", typeof(CellOwnArmy) },
@@ -58,11 +60,45 @@ public static class GameHost
         { "UIBarrackTrain.prefableUIC", typeof(UICCharacter) },
     };
 
+    /// <summary>Inspector GameObject fields whose object carries a component (a grid or table the code fills).</summary>
+    static readonly Dictionary<string, Type> Holders = new Dictionary<string, Type>
+    {
+        { "UIPShop.firstWrap", typeof(UIGrid) },
+        { "UIPBeFightedNote.bfdGridObj", typeof(UIGrid) },
+        { "UICChat.chatTableObj", typeof(UITable) },
+        { "UIPMail.mailWrap", typeof(UIGrid) },
+        { "UIPMail.tableMailWrap", typeof(UITable) },
+        { "UIPTask.taskGrid", typeof(UIGrid) },
+        { "UIPAttackTarget.armyGrid", typeof(UIGrid) },
+        { "UIPAttackEnd.gridWrap", typeof(UIGrid) },
+        { "UIPActivity.tableObj", typeof(UITable) },
+        { "UIBarrackTrain.trainTopGrid", typeof(UIGrid) },
+        { "UIBarrackTrain.ownGrid", typeof(UIGrid) },
+        { "UIBarrackTrain.createGrid", typeof(UIGrid) },
+        { "UICreateSpell.trainTopGrid", typeof(UIGrid) },
+        { "UICreateSpell.ownGrid", typeof(UIGrid) },
+        { "UICreateSpell.createGrid", typeof(UIGrid) },
+        { "UITrHResearch.researchGrid", typeof(UIGrid) },
+    };
+
+    /// <summary>
+    /// Tab groups: "Class.field" (the group's object; "Class." the view's own) -> the handler that each
+    /// tab Checkbox_00, _01, ... tells when checked; "field:handler" makes that field's object the tab.
+    /// </summary>
+    static readonly Dictionary<string, string[]> Tabs = new Dictionary<string, string[]>
+    {
+        { "UICChat.chatTagWrapObj", new[] { "pubChatOnActivate", "priChatOnActivate", "clanChatOnActivate" } },
+        { "UIOwnerAC.", new[] { "OnActivateTag1", "OnActivateTag2", "tag3Obj:OnActivateTag3" } },
+        { "UIPMail.tagBoxObj", new[] { "OnActivateAttLog", "OnActivateInbox", "OnActivateService", "OnActivateToWriteMail" } },
+        { "UIPRank.boxWrapObj", new[] { "OnActivatePlayer", "OnActivateClan", "OnActivateSearch" } },
+    };
+
     /// <summary>Fields that the code fills itself at run time: a scene leaves them empty.</summary>
     static readonly HashSet<string> RuntimeFields = new HashSet<string>
     {
         "fc", "sfWorker", "sRole", "target", "leader", "m_NearestUnit", "m_currNearestUnit", "tempTarget",
         "_aiPath", "toUnit", "mapUnit", "moveInOutTW", "explosionMovieClip", "_movieClip",
+        "_twpos",
     };
 
     /// <summary>Footprint (tiles a side) of each building prefab.</summary>
@@ -93,6 +129,8 @@ public static class GameHost
         { "fight/EffectBalloon", typeof(EffectBalloon) }, { "fight/EffectDragon_hit", typeof(EffectDragon_hit) },
         { "fight/EffectZhuangji", typeof(EffectZhuangji) }, { "fight/Explosion_1", typeof(EffectExplosion_1) },
         { "fight/Explosion_2", typeof(MovieClipBehaviour) }, { "fight/LighningStorm_area_effect", typeof(EffectBase) },
+        { "fight/LighningStorm_bottleDrop", typeof(EffectBase) }, { "fight/HealingWave_bottleDrop", typeof(EffectBase) },
+        { "fight/Jump_bottleDrop", typeof(EffectBase) },
         { "fight/Smoke_s1", typeof(EffectSmoke_s1) }, { "fight/Smoke_s3", typeof(EffectSmoke_s3) }, { "fight/Smoke_s4", typeof(EffectSmoke_s4) },
         { "fight/bullet", typeof(FBullet) }, { "fight/healer_rings", typeof(EffectHealer_rings) }, { "fight/hit", typeof(EffectHit) },
         { "fight/magic", typeof(FMagic) }, { "obstacies/Prefab/TombStone", typeof(STombStone) },
@@ -109,17 +147,26 @@ public static class GameHost
             Engine.RegisterPrefab(e.Key, () => MakePrefab(e.Key, e.Value));
         }
         foreach (string name in new[] { "fight/Haste_rangeRing", "fight/HealingWave_rangeRing", "fight/Jump_rangeRing",
-            "fight/LighningStorm_rangeRing", "ui/prefab/Twpos" })
+            "fight/LighningStorm_rangeRing" })
         {
             string n = name;
             Engine.RegisterPrefab(n, () => new GameObject(n.Substring(n.LastIndexOf('/') + 1)));
         }
+        // the guide's pointing arrow, a panel of its own
+        Engine.RegisterPrefab("ui/prefab/Twpos", () => { GameObject go = new GameObject("Twpos"); go.AddComponent<UIPanel>(); return go; });
         Engine.PrefabResolver = ResolvePrefab;
 
         SCfg cfg = Add<SCfg>(new GameObject("SCfg"));
-        cfg.mainCamera.gameObject.AddComponent<Camera>();
+        cfg.mainCamera.gameObject.AddComponent<Camera>().orthographicSize = 333;   // one screen pixel, one map unit
         cfg.mainCamera.gameObject.AddComponent<AudioSource>();
         cfg.emptyObj.transform.parent = cfg.town.transform;
+        // The map lies in the ground plane (x, z): the town and battle frames are turned 90 degrees
+        // about x, and the main camera looks down at the map's centre from inside the town frame.
+        cfg.town.transform.localEulerAngles = new Vector3(90, 0, 0);
+        cfg.battle.transform.localEulerAngles = new Vector3(90, 0, 0);
+        cfg.mainCamera.transform.parent = cfg.town.transform;
+        cfg.mainCamera.transform.localEulerAngles = Vector3.zero;
+        cfg.mainCamera.transform.localPosition = new Vector3(0, -63, -50);
         Add<AstarPath>(new GameObject("AstarPath"));
         Add<TaklingData>(new GameObject("TaklingData"));
         Add<MyUIDragObject>(new GameObject("MyUIDragObject"));
@@ -129,13 +176,12 @@ public static class GameHost
             Add(new GameObject(t.Name), t);
         }
 
-        UiRoot = new GameObject("UI Root");
-        Add<UIRootCameraScroll>(UiRoot);
+        UiRoot = new GameObject("UIRoot");
+        Add<UIRootCameraScroll>(UiRoot).scrollCamera.gameObject.AddComponent<UIDraggableCamera>();
         NPanelManager manager = Add<NPanelManager>(new GameObject("NPanelManager"));
-        manager.uiPanelRoot.parent = UiRoot.transform;
         manager.panelPath = "panels/";
         foreach (Type t in typeof(NAbsPanel).Assembly.GetTypes()
-            .Where(t => typeof(NAbsPanel).IsAssignableFrom(t) && !t.IsAbstract && !t.Name.StartsWith("UIC"))
+            .Where(t => typeof(NAbsPanel).IsAssignableFrom(t) && !t.IsAbstract && !(t.Name.StartsWith("UIC") && char.IsUpper(t.Name[3])))   // UICxxx: sub-views, UICreateSpell: a panel
             .OrderBy(t => t.Name))
         {
             string name = t == typeof(UIPLoading) ? "PanelLoading" : t == typeof(UIPSet) ? "Panel_Set" : t.Name;
@@ -144,7 +190,28 @@ public static class GameHost
             go.SetActive(false);
             Add(go, t);
         }
-        Add<Main>(new GameObject("Main")).mode = GLVar.Mode.normal;
+        GameObject cloud = new GameObject("UIPCloud");
+        cloud.transform.parent = manager.uiPanelRoot;
+        cloud.SetActive(false);
+        Add<UIPCloud>(cloud);
+        // the campaign cards the attack map lists, one a level, each with its three stars
+        for (int i = 0; i < 20; i++)
+        {
+            GameObject card = new GameObject(i.ToString("000"));
+            card.transform.parent = UIPAttackMap.self.pveBtnBoxObj.transform;
+            CellSiglePlayer csp = Add<CellSiglePlayer>(card);
+            for (int s = 0; s < 3; s++)
+            {
+                GameObject star = new GameObject(s.ToString("000"));
+                star.transform.parent = csp.starGroup.transform;
+                star.AddComponent<UISprite>();
+            }
+        }
+        // the box the bottom bar's action buttons go in
+        new GameObject("Btn_Box").transform.parent = UIMainBotAnchor.self.botOffsetObj.transform;
+        Main main = Add<Main>(new GameObject("Main"));
+        main.mode = GLVar.Mode.normal;
+        main.isGetFPS = true;       // the frame rate that battle deployment checks
     }
 
     static GameObject ResolvePrefab(string path)
@@ -153,6 +220,7 @@ public static class GameHost
         if (path.StartsWith("obstacies/Prefab/")) return MakePrefab(path, typeof(SObstacle));
         if (path.StartsWith("decos/Prefab/")) return MakePrefab(path, typeof(SDeco));
         if (path.StartsWith("traps/Prefab/")) return MakePrefab(path, typeof(STrap));
+        if (path.StartsWith("buildings/Collect ")) return new GameObject(name);   // the collect burst: art only
         if (path.StartsWith("ui/prefab/")) return MakePrefab(path, typeof(SFCharacter).Assembly.GetType("SF" + char.ToUpper(name[0]) + name.Substring(1)) ?? typeof(SFBarbarian));
         return null;
     }
@@ -177,9 +245,46 @@ public static class GameHost
         {
             int size;
             unit.tiled._num = Sizes.TryGetValue(name, out size) ? size : (path.StartsWith("buildings/") ? 3 : 2);
+            // inspector values: every unit takes taps; all but obstacles can be dragged
+            unit.isClick = true;
+            unit.isDrag = !(unit is SObstacle);
             GameObject sprite = new GameObject("mainSprite");
             sprite.transform.parent = unit.mainPanel.transform;
-            sprite.AddComponent<MovieClipBehaviour>();
+            if (unit is Wall)
+            {
+                // a wall is a sprite, with the joints to its neighbours
+                sprite.AddComponent<UISprite>();
+                Add(go, typeof(WallScript));
+            }
+            else sprite.AddComponent<MovieClipBehaviour>();
+            GameObject bar = new GameObject("Foreground");
+            bar.transform.parent = unit.slider.transform;
+            bar.AddComponent<UISprite>();
+            // the points half a tile round the footprint that troops walk to (FPublic.getArrivePoint);
+            // a unit stands at the middle of its footprint
+            int n = unit.tiled._num;
+            for (int i = 0; i < n; i++)
+            {
+                foreach (Vector2 p in new[] { new Vector2(i + 0.5f, -0.5f), new Vector2(i + 0.5f, n + 0.5f), new Vector2(-0.5f, i + 0.5f), new Vector2(n + 0.5f, i + 0.5f) })
+                {
+                    GameObject point = new GameObject("point");
+                    point.transform.parent = unit.areaPanel.transform;
+                    point.transform.localPosition = STown.getByXy(p.x - n / 2f, p.y - n / 2f);
+                }
+            }
+        }
+        FenceConst fence = c as FenceConst;
+        if (fence != null)
+        {
+            GameObject clip = new GameObject("_movieClip");
+            clip.transform.parent = go.transform;
+            fence._movieClip = clip.AddComponent<MovieClipBehaviour>();
+            for (int i = 0; i < 4; i++)
+            {
+                GameObject point = new GameObject("point" + i);
+                point.transform.parent = fence.points.transform;
+                point.transform.localPosition = new Vector3(i % 2 == 0 ? -40 : 40, i < 2 ? -20 : 20, 0);
+            }
         }
         STroop_Housing camp = c as STroop_Housing;
         if (camp != null)
@@ -204,6 +309,7 @@ public static class GameHost
         go.SetActive(false);
         Component c = go.AddComponent(type);
         Wire(c, 0);
+        SceneData(c);
         go.SetActive(active);
         return c;
     }
@@ -218,12 +324,19 @@ public static class GameHost
                 if (f.GetValue(c) != null || RuntimeFields.Contains(f.Name)) continue;
                 Type ft = f.FieldType;
                 Type template;
-                if (ft == typeof(GameObject))
+                if (ft == typeof(GameObject) && Templates.TryGetValue(t.Name + "." + f.Name, out template))
+                {
+                    // a template is a prefab asset: active, out of the scene, cloned by the code
+                    string path = "templates/" + t.Name + "." + f.Name, name = f.Name;
+                    Type kind = template;
+                    Engine.RegisterPrefab(path, () => { GameObject g = new GameObject(name); Add(g, kind); return g; });
+                    f.SetValue(c, Resources.Load(path));
+                }
+                else if (ft == typeof(GameObject))
                 {
                     GameObject child = Child(c, f.Name);
-                    if (Templates.TryGetValue(t.Name + "." + f.Name, out template))
+                    if (Holders.TryGetValue(t.Name + "." + f.Name, out template))
                     {
-                        child.SetActive(false);
                         Add(child, template);
                     }
                     f.SetValue(c, child);
@@ -239,12 +352,65 @@ public static class GameHost
                     if (ft == typeof(ERole) || ft == typeof(SRole)) holder.AddComponent<MovieClipBehaviour>();
                     Component child = holder.AddComponent(ft);
                     Wire(child, depth + 1);
+                    UISlider slider = child as UISlider;
+                    if (slider != null) slider.foreground.gameObject.AddComponent<UISlicedSprite>();   // a slider's bar is a sprite
                     f.SetValue(c, child);
                 }
                 else if (ft == typeof(AnimationCurve))
                 {
                     f.SetValue(c, AnimationCurve.Linear(0, 0, 1, 1));
                 }
+            }
+        }
+    }
+
+    /// <summary>Scene data a blank cannot give: the tab groups, and tweens set in the inspector with their end call.</summary>
+    static void SceneData(Component c)
+    {
+        if (c is UIBarrackTrain || c is UICreateSpell)
+        {
+            // the queue, its total time and the finish-now button sit in the top part the panel hides when idle
+            Transform top = ((GameObject)c.GetType().GetField("topObj").GetValue(c)).transform;
+            foreach (string f in new[] { "finishBtn", "trainTopGrid", "totalTime", "finishTrain", "totalTimeVal", "finishBtnLab" })
+            {
+                object v = c.GetType().GetField(f).GetValue(c);
+                (v is GameObject ? ((GameObject)v).transform : ((Component)v).transform).parent = top;
+            }
+        }
+        UITrHResearch lab = c as UITrHResearch;
+        if (lab != null) lab.finishLab.transform.parent = lab.finishBtnObj.transform;   // the price on the finish-now button
+        if (c is CellTroopResearch)
+        {
+            // a research cell is a button: it dims its press scale and sound when locked
+            c.gameObject.AddComponent<UIButtonScale>();
+            c.gameObject.AddComponent<UIButtonSound>();
+        }
+        UIPMyAnchor anchor = c as UIPMyAnchor;
+        if (anchor != null)
+        {
+            GameObject strip = new GameObject("noteInfoStrip");             // the strip the notice label scrolls in
+            strip.transform.parent = anchor.transform;
+            anchor.scrollNoteInfoLab.transform.parent = strip.transform;
+            TweenPosition tp = anchor.scrollNoteInfoLab.gameObject.AddComponent<TweenPosition>();
+            tp.enabled = false;
+            tp.eventReceiver = anchor.gameObject;
+            tp.callWhenFinished = "exceFunWhenNoteInfoEnd";
+        }
+        foreach (KeyValuePair<string, string[]> g in Tabs)
+        {
+            string[] key = g.Key.Split('.');
+            if (c.GetType().Name != key[0]) continue;
+            GameObject group = key[1].Length == 0 ? c.gameObject : (GameObject)c.GetType().GetField(key[1]).GetValue(c);
+            for (int i = 0; i < g.Value.Length; i++)
+            {
+                string[] tab = g.Value[i].Split(':');
+                GameObject go = tab.Length > 1 ? (GameObject)c.GetType().GetField(tab[0]).GetValue(c) : new GameObject();
+                go.name = "Checkbox_0" + i;
+                go.transform.parent = group.transform;
+                UITagBox box = go.AddComponent<UITagBox>();
+                box.radioButtonRoot = group.transform;
+                box.eventReceiver = c.gameObject;
+                box.functionName = tab[tab.Length - 1];
             }
         }
     }
@@ -268,17 +434,22 @@ public static class GameHost
             case "click":
                 return Send(a, a.Length > 2 ? a[2] : "OnClick", null);
             case "press":
-                Send(a, "OnPress", true);
-                return Send(a, "OnPress", false);
+                // "press PATH down" ... "press PATH up" holds the touch across waits
+                if (a.Length < 3 || a[2] == "down") Send(a, "OnPress", true);
+                return a.Length < 3 || a[2] == "up" ? Send(a, "OnPress", false) : "";
             case "drag":
             {
                 string[] xy = a.Length > 2 ? a[2].Split(' ') : new string[0];
                 if (xy.Length < 2) return "usage: drag PATH X Y";
-                return Send(a, "OnDrag", new Vector2(float.Parse(xy[0]), float.Parse(xy[1])));
+                // one touch: down, moved by (X, Y) screen pixels, up
+                string r = Send(a, "OnPress", true);
+                if (r.Length > 0) return r;
+                Send(a, "OnDrag", new Vector2(float.Parse(xy[0]), float.Parse(xy[1])));
+                return Send(a, "OnPress", false);
             }
             case "type":
             {
-                GameObject go = Engine.FindPath(a.Length > 1 ? a[1] : "");
+                GameObject go = Find(a.Length > 1 ? a[1] : "");
                 UIInput input = go == null ? null : go.GetComponent<UIInput>();
                 if (input == null) return "no input at " + (a.Length > 1 ? a[1] : "");
                 input.text = a.Length > 2 ? a[2] : "";
@@ -293,9 +464,32 @@ public static class GameHost
         }
     }
 
+    /// <summary>
+    /// The object at a path from a scene root. As units of one kind share a name, a path may also
+    /// start at a map unit: "selected/..." at the one picked last (GLVar.selectedUnit), "@X,Y/..." at
+    /// the one on map tile X,Y.
+    /// </summary>
+    public static GameObject Find(string path)
+    {
+        string[] p = path.Split(new[] { '/' }, 2);
+        SFUnit unit = null;
+        if (p[0] == "selected") unit = GLVar.selectedUnit;
+        else if (p[0].StartsWith("@"))
+        {
+            string[] xy = p[0].Substring(1).Split(',');
+            int x, y;
+            if (xy.Length != 2 || !int.TryParse(xy[0], out x) || !int.TryParse(xy[1], out y) || x < 0 || y < 0 || x > 39 || y > 39) return null;
+            unit = GLVar.lattices[x, y];
+        }
+        else return Engine.FindPath(path);
+        if (unit == null) return null;
+        Transform t = p.Length == 1 ? unit.transform : unit.transform.Find(p[1]);
+        return t == null ? null : t.gameObject;
+    }
+
     static string Send(string[] a, string method, object arg)
     {
-        GameObject go = Engine.FindPath(a.Length > 1 ? a[1] : "");
+        GameObject go = Find(a.Length > 1 ? a[1] : "");
         if (go == null) return "no object at " + (a.Length > 1 ? a[1] : "");
         if (arg == null) go.SendMessage(method, SendMessageOptions.DontRequireReceiver);
         else go.SendMessage(method, arg, SendMessageOptions.DontRequireReceiver);
@@ -327,6 +521,15 @@ public static class GameHost
                 if (l.gameObject.activeInHierarchy && !string.IsNullOrEmpty(l.text))
                     sb.Append("  ").Append(l.name).Append(": ").Append(l.text).Append('\n');
             }
+        }
+        SMapUnit u = GLVar.selectedUnit as SMapUnit;
+        if (u != null)
+        {
+            // the map unit picked last, on its tile (a unit being placed shows where it would go)
+            Vector2 at = STown.getByMapXy(u.poor(u.nowXY, u.InitXY).x, u.poor(u.nowXY, u.InitXY).y);
+            sb.Append("[selected] ").Append(u.name).Append(" at ").Append((int)Math.Round(at.x)).Append(',')
+                .Append((int)Math.Round(at.y)).Append(' ').Append(GLVar.state)
+                .Append(GLVar.state == STown.State.add ? (u.IsPutDownState ? " free" : " blocked") : "").Append('\n');
         }
         return sb.ToString();
     }

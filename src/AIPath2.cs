@@ -151,7 +151,8 @@ public class AIPath2 : MonoBehaviour {
 				OnMoveCallback(this);
 			}
 		}
-		if (arrived) {
+		// The move callback may have stopped the unit already (it arrived some other way).
+		if (arrived && canMove) {
 			TargetReached = true;
 			OnTargetReached();
 		}

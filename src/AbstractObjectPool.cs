@@ -29,7 +29,9 @@ public abstract class AbstractObjectPool<T>
     {
         lock (pool)
         {
-            pool.Push(t);
+            // An object given back twice (the troops a full camp hides are given back once when
+            // hidden and again when the village is cleared) is still lent out only once.
+            if (!pool.Contains(t)) pool.Push(t);
         }
     }
 

@@ -125,7 +125,8 @@ public class SSpell_Forge : SBuilding {
 		}
 		// The UI callback runs every tick, but only while the forge panel is shown.
 		if (isShowUI && exceUIFun != null) {
-			exceUIFun(paramUI);
+			// A finished spell changes what may be brewed: true has the panel redraw its middle.
+			exceUIFun(countDown < 0 ? (object)true : paramUI);
 		}
 	}
 	public void cancelMakingSpellInvoke(){

@@ -800,9 +800,8 @@ public class UIArmsDataEntity
 	}
 	
 	/// <summary>
-	/// When the refund is less than the full cost, the player must confirm before anything changes,
-	/// and the callback then gets true. With a full refund the cancel runs at once and the callback
-	/// gets null.
+	/// When the refund is less than the full cost, the player must confirm before anything changes.
+	/// With a full refund the cancel runs at once. Either way the callback then gets true.
 	/// </summary>
 	public void clickReduceArmy(CallbackWithParam exceFunAfterReduced=null)
 	{
@@ -826,7 +825,7 @@ public class UIArmsDataEntity
 		
 		if(tempRet&&exceParamFun!=null)
 		{
-			exceParamFun(null);
+			exceParamFun(true);
 		}
 	}
 	

@@ -171,7 +171,7 @@ public class UIMainBotAnchor : UIPBase
         }
         if (NPanelManager.topPanel != self)
         {
-            NPanelManager.showTopPanel(self);
+            NPanelManager.showTopPanel(self, true, true);
         }
         // Old buttons are removed before the new ones are added. Because Destroy is deferred, both
         // sets briefly coexist under the box.

@@ -264,15 +264,16 @@ public class UIPCloud : UIEventListener
         if (isSpecial)
         {
             defCost = UIDataUtil.getSpecialMatchCost();
-            currNumber = StorageStruct.my.diamond - defCost;
+            currNumber = StorageStruct.my.diamond;
         }
         else
         {
             defCost = UIDataUtil.getMatchCost();
-            currNumber = StorageStruct.my.gold - defCost;
+            currNumber = StorageStruct.my.gold;
         }
 
-        // Sends the balance after the match cost; the local balance is not changed here.
+        // Sends the balance after the match cost, which the caller has already taken from the
+        // local balance (UIPAttackMap, UIPAttackTarget.clickNextPlayer).
         Net.Client().findOthers(isSpecial, currNumber, isF);
     }
 

@@ -133,6 +133,8 @@ public class UITrHResearch : UIPBase
             empty2 = data.DTexts.getStrByTid("TID_POPUP_UPGRADE_1");
             empty3 = data.DTexts.getStrByTid("TID_POPUP_UPGRADE_2");
             _slaboratory.cancelLaboratoryInvoke();
+            // A research the timer finished shows its next level in the cells.
+            initBotView();
         }
         else
         {

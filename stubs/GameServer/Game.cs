@@ -46,6 +46,7 @@ namespace GameServer
         public List<NTask> tasks = new List<NTask>();
         public List<NShield> shields = new List<NShield>();
         public List<NOrderNotify> orders = new List<NOrderNotify>();
+        public Dictionary<int, string> unpaid = new Dictionary<int, string>();   // order id -> billing package asked for
         public HashSet<int> activitiesDone = new HashSet<int>();
         public HashSet<string> codesUsed = new HashSet<string>();
         public List<int> pending = new List<int>();   // heartbeat types not yet told
@@ -91,6 +92,8 @@ namespace GameServer
     public partial class Game
     {
         public const string Version = "0.98";
+        /// <summary>The client version that login accepts; another gets -5 (wrong client version).</summary>
+        public string acceptedVersion = Version;
         public readonly Tables tables;
         public readonly Dictionary<string, User> users = new Dictionary<string, User>();
         public readonly Dictionary<int, Session> sessions = new Dictionary<int, Session>();
@@ -139,13 +142,15 @@ namespace GameServer
 
         /// <summary>
         /// Credits a paid order as the billing side would: the client learns of it through the
-        /// heartbeat (type 3, getDiamond). Nothing in the protocol calls this: only a test does.
+        /// heartbeat (type 3, getDiamond). Nothing in the protocol calls this: only a test does,
+        /// and only for an order that the client opened (newOrder) and that is not paid yet.
         /// </summary>
         public void MarkPaid(string uuid, int orderId, int diamonds)
         {
             lock (this)
             {
                 User x = users[uuid];
+                if (!x.unpaid.Remove(orderId)) return;
                 x.u.diamond += diamonds;
                 NOrderNotify n = new NOrderNotify();
                 n.id = NextId();
@@ -184,10 +189,10 @@ namespace GameServer
                 case "sessionTimeOut": sessions.Remove(key); break;
                 case "complateTask": completeTask(me, r.I()); break;
                 case "getActivity": o.Add(activities(me)); break;
-                case "completeActivity": me.activitiesDone.Add(r.I()); break;
+                case "completeActivity": completeActivity(me, r.I()); break;
                 case "activationCode": activationCode(me, r.I(), r.S(), rs); break;
-                // billing: no order is ever made here, and nothing is credited
-                case "newOrder": r.S(); rs.succ = -2; o.Add(new OutIntVal()); break;
+                // billing: an order is opened unpaid (the channel's pay credits nothing); only MarkPaid credits it
+                case "newOrder": { int id = NextId(); me.unpaid[id] = r.S(); o.Add(new OutIntVal { val = id }); } break;
                 case "buyDiamond": r.I(); rs.succ = -2; break;
                 case "buy": r.I(); rs.succ = -2; break;
                 case "getDiamond":
@@ -221,6 +226,7 @@ namespace GameServer
             x.lastLogin = Now();
             if (x.u.guide > 0) guideVillage(x); else starterVillage(x);
             firstTasks(x);
+            if (rival != null) seedDefence(x);
             users[uuid] = x;
             return x;
         }
@@ -230,7 +236,7 @@ namespace GameServer
             string uuid = r.S(), userId = r.S(), platform = r.S(), phone = r.S();
             int language = r.I();
             string screen = r.S(), version = r.S();
-            if (version != Version)
+            if (version != acceptedVersion)
             {
                 rs.succ = -5;
                 rs.msg = "wrong client version";
@@ -239,7 +245,7 @@ namespace GameServer
             User me;
             if (!users.TryGetValue(uuid, out me))
             {
-                me = NewUser(uuid, "Chief" + nextUserId);
+                me = NewUser(uuid, "玩家" + nextUserId);    // the placeholder name a new account renames (UIPSet)
                 me.u.language = language;
             }
             Session s = new Session();
@@ -386,11 +392,25 @@ namespace GameServer
 
         /// <summary>The one gift code this stand-in knows; any other is invalid (-2), a used one -3.</summary>
         public const string GiftCode = "GIFT000001";
+        /// <summary>A code that stands for one another player has used already: always -3.</summary>
+        public const string UsedGiftCode = "GIFT000000";
 
+        /// <summary>A valid code fills gold and elixir to the storages' capacity, as the client shows it.</summary>
         void activationCode(User me, int id, string code, ReturnStatus rs)
         {
-            if (code != GiftCode) { rs.succ = -2; return; }
-            if (!me.codesUsed.Add(code)) { rs.succ = -3; return; }
+            if (code != GiftCode && code != UsedGiftCode) { rs.succ = -2; return; }
+            if (code == UsedGiftCode || !me.codesUsed.Add(code)) { rs.succ = -3; return; }
+            me.activitiesDone.Add(id);
+            me.u.gold = Math.Max(me.u.gold, capacity(me, "Gold"));
+            me.u.elixir = Math.Max(me.u.elixir, capacity(me, "Elixir"));
+        }
+
+        /// <summary>Another activity gives its Resource and Cost once.</summary>
+        void completeActivity(User me, int id)
+        {
+            Database.Huodong h = tables.activities.Find(x => x.ID == id);
+            if (!me.activitiesDone.Add(id) || h == null) return;
+            add(me, h.Resource, h.Cost);
         }
 
         NOrderNotifys orders(User me)

@@ -23,6 +23,7 @@ namespace GameServer
         public List<NJoinAllianceRequest> requests = new List<NJoinAllianceRequest>();
         public List<NAllianceEvent> events = new List<NAllianceEvent>();
         public List<NeedHelpRequest> helps = new List<NeedHelpRequest>();
+        public bool closed;       // takes no join requests (nothing in the protocol sets it)
     }
 
     public partial class Game
@@ -202,7 +203,8 @@ namespace GameServer
                 case "getEmail":
                 {
                     int page = Math.Max(0, r.I());
-                    o.Add(new NMails { mails = new ArrayList(me.mails.Skip(page * 10).Take(10).ToList()) });
+                    List<NMail> l = me.mails.Skip(page * 10).Take(10).ToList();
+                    o.Add(new NMails { mails = l.Count == 0 ? null : new ArrayList(l) });   // none left: the client hides "more"
                     if (me.mails.Count > 0) me.seenMail = Math.Max(me.seenMail, me.mails.Max(z => z.id));
                     return true;
                 }
@@ -304,6 +306,7 @@ namespace GameServer
                 {
                     Clan c;
                     if (!clans.TryGetValue(r.I(), out c) || clan != null) { rs.succ = -2; return true; }
+                    if (c.closed) { rs.succ = 10; return true; }
                     if (c.a.memberCount >= tables.Global(86, 50)) { rs.succ = 12; return true; }
                     if (c.requests.Any(z => z.userId == me.u.id)) { rs.succ = 11; return true; }
                     c.requests.Add(new NJoinAllianceRequest { id = NextId(), userId = me.u.id, userName = me.u.name, lvl = me.u.lvl, createDate = Now() });

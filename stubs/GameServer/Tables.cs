@@ -21,6 +21,8 @@ namespace GameServer
         public readonly List<Database.Shield> shields = new List<Database.Shield>();
         public readonly List<Database.Achievement> achievements = new List<Database.Achievement>();
         public readonly List<Database.ExperienceLevel> expLevels = new List<Database.ExperienceLevel>();
+        public readonly List<Database.Character> characters = new List<Database.Character>();
+        public readonly List<Database.Spell> spells = new List<Database.Spell>();
 
         public Tables(string dir = null)
         {
@@ -35,13 +37,17 @@ namespace GameServer
             load(dir, "achievements", b => fill(achievements, Database.Achievements.readInstance(new B2Input(b)).datas));
             load(dir, "experience_levels", b => fill(expLevels, Database.ExperienceLevels.readInstance(new B2Input(b)).datas));
             load(dir, "huodong", b => fill(activities, Database.Huodongs.readInstance(new B2Input(b)).datas));
+            load(dir, "characters", b => fill(characters, Database.Characters.readInstance(new B2Input(b)).datas));
+            load(dir, "spells", b => fill(spells, Database.Spells.readInstance(new B2Input(b)).datas));
         }
 
-        /// <summary>GAME_DATA_DIR, else the first Assets/StreamingAssets/pbs above the program or the working folder.</summary>
+        /// <summary>GAME_DATA_DIR, else GAME_ASSETS_PATH/pbs, else the first Assets/StreamingAssets/pbs above the program or the working folder.</summary>
         public static string FindDir()
         {
             string env = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
             if (!string.IsNullOrEmpty(env)) return env;
+            string assets = Environment.GetEnvironmentVariable("GAME_ASSETS_PATH");
+            if (!string.IsNullOrEmpty(assets) && Directory.Exists(Path.Combine(assets, "pbs"))) return Path.Combine(assets, "pbs");
             foreach (string start in new[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory() })
             {
                 for (DirectoryInfo d = new DirectoryInfo(start); d != null; d = d.Parent)
@@ -110,6 +116,14 @@ namespace GameServer
         {
             Database.Global g = globals.Find(x => x.ID == id);
             return g == null || string.IsNullOrEmpty(g.TextValue) ? dflt : g.TextValue;
+        }
+
+        /// <summary>Housing space of a troop (gid) or, with spell true, of a spell; 1 when no table was read.</summary>
+        public int Space(int gid, bool spell)
+        {
+            if (spell) { Database.Spell x = spells.Find(z => z.GID == gid); return x == null ? 1 : x.HousingSpace; }
+            Database.Character c = characters.Find(z => z.GID == gid);
+            return c == null ? 1 : c.HousingSpace;
         }
 
         public Database.Npc Npc(int id)

@@ -24,7 +24,7 @@ namespace GameServer
         {
             int[] gids = { DataGid.TownHall, DataGid.WorkerBuilding, DataGid.GoldMine, DataGid.ElixirPump,
                 DataGid.GoldStorage, DataGid.ElixirStorage, DataGid.Barrack, DataGid.TroopHousing,
-                DataGid.Laboratory, DataGid.Cannon };
+                DataGid.Laboratory, DataGid.Cannon, DataGid.SpellForge };
             int slot = 0;
             foreach (int gid in gids)
             {
@@ -56,6 +56,8 @@ namespace GameServer
             addBuilding(x, DataGid.TownHall, 17, 17);
             addBuilding(x, DataGid.WorkerBuilding, 12, 18);
             addBuilding(x, DataGid.GoldMine, 11, 12);
+            addBuilding(x, DataGid.TroopHousing, 5, 18);       // the camp step 8 fills with troops
+            if (tables.npcs.Count > 0) x.u.lastNpcId = tables.npcs[0].ID;   // step 9 attacks the first campaign level
             List<int> obs = tables.ObstacleIds();
             int[][] places = { new[] {35, 3}, new[] {3, 35}, new[] {34, 34}, new[] {9, 2} };
             for (int i = 0; i < places.Length; i++)
@@ -121,7 +123,7 @@ namespace GameServer
         /// <summary>The level goes up for an upgrade; the experience is two per minute of the build time.</summary>
         void finishBuilding(User x, Bld b)
         {
-            if (b.upgrading) b.n.lvl++;
+            if (b.upgrading && (tables.buildings.Count == 0 || tables.Building(b.n.bid, b.n.lvl + 1) != null)) b.n.lvl++;
             b.upgrading = false;
             b.end = 0;
             b.n.upgradeTm = 0;
@@ -168,6 +170,21 @@ namespace GameServer
             return l;
         }
 
+        /// <summary>Storage capacity as StUser.getMaxGold/getMaxElixir count it: the Town_Hall and the finished storages.</summary>
+        int capacity(User x, string res)
+        {
+            int max = 0;
+            foreach (Bld b in x.buildings)
+            {
+                bool isNew = b.end > 0 && !b.upgrading;
+                Database.Building row = tables.Building(b.n.bid, Math.Max(1, b.n.lvl));
+                if (row == null) continue;
+                if (b.n.bid == DataGid.TownHall || (!isNew && b.n.bid == (res == "Gold" ? DataGid.GoldStorage : DataGid.ElixirStorage)))
+                    max += res == "Gold" ? row.MaxStoredGold : row.MaxStoredElixir;
+            }
+            return max;
+        }
+
         static void spend(User x, string res, int amount)
         {
             add(x, res, -amount);
@@ -184,7 +201,56 @@ namespace GameServer
             }
         }
 
+        /// <summary>Housing left in the army camps, as the client counts it (a camp still being built holds none).</summary>
+        int troopRoom(User x)
+        {
+            int room = 0;
+            foreach (Bld b in x.buildings)
+                if (b.n.bid == DataGid.TroopHousing && (b.upgrading || b.end == 0 || b.n.lvl > 1))
+                {
+                    Database.Building d = tables.Building(b.n.bid, b.n.lvl);
+                    room += d == null ? 20 : d.HousingSpace;
+                }
+            foreach (var p in x.troops) room -= p.Value * tables.Space(p.Key, false);
+            return room;
+        }
+
+        /// <summary>Room left in the (first) spell factory for brewed spells.</summary>
+        int spellRoom(User x)
+        {
+            Bld forge = x.buildings.Find(b => b.n.bid == DataGid.SpellForge);
+            Database.Building d = forge == null ? null : tables.Building(forge.n.bid, forge.n.lvl);
+            int room = d == null ? 0 : d.HousingSpace;
+            foreach (var p in x.spells) room -= p.Value * tables.Space(p.Key, true);
+            return room;
+        }
+
         Bld bld(User x, int id) { return x.buildings.Find(b => b.n.id == id); }
+
+        /// <summary>A boost costs the building's BoostCost in gems, as the client takes it.</summary>
+        void boostCost(User x, int id)
+        {
+            Bld b = bld(x, id);
+            Database.Building row = b == null ? null : tables.Building(b.n.bid, Math.Max(1, b.n.lvl));
+            if (row != null) spend(x, "Diamonds", row.BoostCost);
+        }
+
+        static readonly int[] gemBands = { 100, 1000, 10000, 100000, 1000000, 10000000, 100000000 };
+        static readonly int[] gemGlobals = { 20, 21, 22, 23, 24, 25, 100 };
+
+        /// <summary>Gems for a missing amount of a resource, as UIDataUtil.getDiamondsCostByRes prices it.</summary>
+        int gemsForRes(int amount)
+        {
+            if (amount <= 0) return 0;
+            if (amount <= gemBands[0]) return tables.Global(gemGlobals[0], 1);
+            for (int i = 1; i < gemBands.Length; i++)
+                if (amount <= gemBands[i])
+                {
+                    double lo = tables.Global(gemGlobals[i - 1], 0), hi = tables.Global(gemGlobals[i], 0);
+                    return (int)Math.Ceiling((hi - lo) / (gemBands[i] - gemBands[i - 1]) * (amount - gemBands[i - 1]) + lo);
+                }
+            return tables.Global(gemGlobals[gemGlobals.Length - 1], 0);
+        }
         Obs obs(User x, int id) { return x.obstacles.Find(b => b.n.id == id); }
 
         void seen(User x, int clientId) { x.u.maxBuildId = Math.Max(x.u.maxBuildId, clientId); }
@@ -203,6 +269,8 @@ namespace GameServer
                     seen(me, id);
                     if (bld(me, id) != null) return true;      // sent again after a reconnect
                     spend(me, gid == DataGid.WorkerBuilding ? "Diamonds" : res, cost);
+                    Database.Building row = tables.Building(gid, 1);
+                    if (dia && row != null) spend(me, "Diamonds", gemsForRes(row.BuildCost - cost));
                     Bld b = new Bld { n = new NBuilding { id = id, bid = gid, uid = me.u.id, lvl = 1, x = px, y = py } };
                     me.buildings.Add(b);
                     addFactory(me, b, now);
@@ -218,6 +286,8 @@ namespace GameServer
                     if (b == null) { rs.succ = -2; return true; }
                     if (b.end > 0) return true;                // sent again after a reconnect
                     spend(me, res, cost);
+                    Database.Building next = tables.Building(b.n.bid, b.n.lvl + 1);
+                    if (dia && next != null) spend(me, "Diamonds", gemsForRes(next.BuildCost - cost));
                     b.upgrading = true;
                     long ms = tables.BuildMs(b.n.bid, b.n.lvl + 1);
                     b.end = now + Math.Max(ms, 0);
@@ -242,8 +312,10 @@ namespace GameServer
                 {
                     int id = r.I(); string res = r.S(); int back = r.I(), surplus = r.I();
                     Bld b = bld(me, id);
-                    add(me, res, back);
                     if (b == null) return true;
+                    // the client sends no amount: it refunds the cost times the cancel percentage (globals 81)
+                    Database.Building row = tables.Building(b.n.bid, b.upgrading ? b.n.lvl + 1 : Math.Max(1, b.n.lvl));
+                    if (b.end > 0 && row != null) add(me, row.BuildResource, (int)(row.BuildCost * (tables.Global(81, 50) / 100f)));
                     if (b.upgrading) { b.upgrading = false; b.end = 0; b.n.upgradeTm = 0; }
                     else
                     {
@@ -332,6 +404,8 @@ namespace GameServer
                     bool dia = r.B(); int id = r.I(); string res = r.S(); int cost = r.I(), surplus = r.I();
                     Obs b = obs(me, id);
                     spend(me, res, cost);
+                    Database.Obstacle row = b == null ? null : tables.Obstacle(b.n.obstacleId);
+                    if (dia && row != null) spend(me, "Diamonds", gemsForRes(row.ClearCost - cost));
                     if (b != null) b.end = now + tables.ClearMs(b.n.obstacleId);
                     return true;
                 }
@@ -346,6 +420,8 @@ namespace GameServer
                 case "cancelRemoveObstacle":
                 {
                     Obs b = obs(me, r.I());
+                    Database.Obstacle row = b == null ? null : tables.Obstacle(b.n.obstacleId);
+                    if (b != null && b.end > 0 && row != null) add(me, row.ClearResource, (int)(row.ClearCost * (tables.Global(81, 50) / 100f)));
                     if (b != null) { b.end = 0; b.n.cooldown = 0; }
                     return true;
                 }
@@ -354,6 +430,8 @@ namespace GameServer
                     int count = r.I();
                     List<Obs> tombs = me.obstacles.Where(b => isTomb(b.n.obstacleId)).Take(count).ToList();
                     foreach (Obs b in tombs) me.obstacles.Remove(b);
+                    Database.Obstacle row = tables.obstacles.Find(z => z.Name == "TombStone");
+                    if (row != null) add(me, row.LootResource, row.LootCount * tombs.Count);   // the client adds the loot of each
                     return true;
                 }
                 // ---- resources -----------------------------------------------------------------
@@ -369,6 +447,7 @@ namespace GameServer
                 case "quickenCharacter":
                 {
                     int id = r.I();
+                    boostCost(me, id);
                     long end = now + 60000L * tables.Global(name == "quickenResource" ? 72 : 73, 10);
                     NResourceFactory f = me.resourceFactorys.Find(z => z.clientId == id);
                     if (f != null) { f.quickenBeginDate = now; f.quickenEndDate = end; }
@@ -377,7 +456,7 @@ namespace GameServer
                     return true;
                 }
                 case "quickenSpell":
-                    r.I();
+                    boostCost(me, r.I());
                     me.u.spellQuickenBeginDate = now;
                     me.u.spellQuickenEndDate = now + 60000L * tables.Global(74, 10);
                     return true;
@@ -385,16 +464,21 @@ namespace GameServer
                 {
                     int packId = r.I(), gems = r.I(), num = r.I();
                     Database.ResourcePack p = tables.resourcePacks.Find(z => z.ID == packId);
+                    if (p == null || gems < 0 || gems > me.u.diamond) { rs.succ = -2; return true; }
                     spend(me, "Diamonds", gems);
-                    if (p != null) add(me, p.Resource, num);
+                    // the pack fills the storages at most
+                    int have = p.Resource == "Gold" ? me.u.gold : me.u.elixir;
+                    add(me, p.Resource, Math.Max(0, Math.Min(num, capacity(me, p.Resource) - have)));
                     return true;
                 }
                 case "buyShield":
                 {
-                    int shieldId = r.I(), surplus = r.I();
+                    // the client sends the shield's price here (UIPShop.buyShield); the table's price is charged
+                    int shieldId = r.I(); r.I();
                     Database.Shield sh = tables.shields.Find(z => z.ID == shieldId);
-                    me.u.diamond = Math.Max(0, surplus);
-                    me.shieldEnd = Math.Max(me.shieldEnd, now) + 3600000L * (sh == null ? 24 : sh.TimeH);
+                    if (sh == null || sh.Diamonds > me.u.diamond) { rs.succ = -2; return true; }
+                    spend(me, "Diamonds", sh.Diamonds);
+                    me.shieldEnd = Math.Max(me.shieldEnd, now) + 3600000L * sh.TimeH;
                     me.shields.RemoveAll(z => z.shieldId == shieldId);
                     me.shields.Add(new NShield { shieldId = shieldId, buyDate = now });
                     return true;
@@ -438,9 +522,17 @@ namespace GameServer
                     int gems = r.I(), surplus = r.I();
                     spend(me, "Diamonds", gems);
                     if (f == null || f.items == null) return true;
-                    foreach (NCharacterFactoryItem q in f.items) me.troops[q.characterId] = count(me.troops, q.characterId) + q.num;
-                    f.items.Clear();
-                    f.cooldown = now;
+                    // as the client: in queue order, as many as the army camps still hold
+                    int room = troopRoom(me), done = 0;
+                    foreach (NCharacterFactoryItem q in f.items.Cast<NCharacterFactoryItem>().ToList())
+                    {
+                        int space = tables.Space(q.characterId, false), n = Math.Min(q.num, Math.Max(0, room / space));
+                        me.troops[q.characterId] = count(me.troops, q.characterId) + n;
+                        room -= n * space; done += n; q.num -= n;
+                        if (q.num > 0) break;
+                        f.items.Remove(q);
+                    }
+                    if (done > 0) f.cooldown = now;
                     return true;
                 }
                 case "cancelCharacter":
@@ -484,9 +576,17 @@ namespace GameServer
                 {
                     int gems = r.I(), surplus = r.I();
                     spend(me, "Diamonds", gems);
-                    foreach (NSpellfactory q in me.spellQueue) me.spells[q.spellId] = count(me.spells, q.spellId) + q.num;
-                    me.spellQueue.Clear();
-                    me.u.lastBuildSpellDate = now;
+                    // as the client: in queue order, as many as the spell factory still holds
+                    int room = spellRoom(me), done = 0;
+                    foreach (NSpellfactory q in me.spellQueue.ToList())
+                    {
+                        int space = tables.Space(q.spellId, true), n = Math.Min(q.num, Math.Max(0, room / space));
+                        if (n == 0) break;
+                        me.spells[q.spellId] = count(me.spells, q.spellId) + n;
+                        room -= n * space; done += n; q.num -= n;
+                        if (q.num <= 0) me.spellQueue.Remove(q);
+                    }
+                    if (done > 0) me.u.lastBuildSpellDate = now;
                     return true;
                 }
                 case "cancelSpell":
@@ -524,6 +624,7 @@ namespace GameServer
                 {
                     bool special = r.B(); int surplus = r.I(); bool isNew = r.B();
                     if (special) me.u.diamond = Math.Max(0, surplus); else me.u.gold = Math.Max(0, surplus);
+                    me.shieldEnd = 0;     // attacking removes the attacker's shield
                     User t = findTarget(s);
                     s.target = t;
                     s.npcId = 0;
@@ -551,6 +652,7 @@ namespace GameServer
                     NAttackMail m = me.attackMails.Find(z => z.id == mailId);
                     User t = m == null ? null : UserById(m.enemyUserId);
                     if (t == null) { rs.succ = -2; return true; }
+                    me.shieldEnd = 0;
                     m.canRevenge = false;
                     s.target = t;
                     s.npcId = 0;
@@ -809,6 +911,25 @@ namespace GameServer
             return t;
         }
 
+        /// <summary>
+        /// An attack of the stored village on a new user, an hour before it first logs in: its
+        /// defence log then has a battle to replay and a village to revenge on.
+        /// </summary>
+        void seedDefence(User x)
+        {
+            Report rep = new Report { id = NextId(), attacker = rival, defender = x, start = Now() - 3600000L, star = 1, point = 8, gold = 200, elixir = 200, canRevenge = true, ended = true };
+            for (int i = 0; i < 5; i++)
+            {
+                // world x,z of tile (-1, 17+i) just off the map's edge: the inverse of STown.getByMapXy2
+                int tx = -1, ty = 17 + i;
+                rep.points.Add(new NAttackPoint { objType = 1, objId = 1, lvl = 1, x = 27 * (tx - ty), y = 777 + 21 * (-tx - ty), lazyTimeMs = i == 0 ? 0 : 500 });
+            }
+            reports[rep.id] = rep;
+            NAttackMail m = new NAttackMail { id = rep.id, attackReportId = rep.id, enemyUserId = rival.u.id, enemyUserName = rival.u.name, enemyUserLvl = rival.u.lvl, robGold = rep.gold, robElixir = rep.elixir, robPoint = rep.point, star = rep.star, createTime = rep.start, point = rival.u.points, canRevenge = true };
+            m.attackMailCharacters = new ArrayList { new NAttackMailObject { objType = 1, objId = 1, lvl = 1, num = 5 } };
+            x.attackMails.Add(m);
+        }
+
         void endAttack(Session s)
         {
             Report rep = s.report;
@@ -816,7 +937,8 @@ namespace GameServer
             rep.ended = true;
             s.report = null;
             User me = rep.attacker;
-            int delta = rep.star > 0 ? rep.point : -rep.subPoint;
+            // trophies as the end panel counts them (FData.endAttacking): a third of the win a star
+            int delta = rep.star > 0 ? (int)Math.Ceiling(rep.addPoint / 3.0 * Math.Min(rep.star, 3)) : -rep.subPoint;
             me.u.gold += rep.gold;
             me.u.elixir += rep.elixir;
             me.u.darkElixir += rep.dark;

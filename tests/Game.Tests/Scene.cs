@@ -2,6 +2,7 @@ extern alias server;
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Runtime.CompilerServices;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -21,11 +22,18 @@ public static class Scene
         started = true;
         if (Environment.GetEnvironmentVariable("GAME_SERVER_HOST") == null)
             Environment.SetEnvironmentVariable("GAME_SERVER_HOST", "127.0.0.1");
+        if (Environment.GetEnvironmentVariable("GAME_ASSETS_PATH") == null)
+            Environment.SetEnvironmentVariable("GAME_ASSETS_PATH", Path.GetFullPath(Path.Combine(SourceFolder(), "../../Assets/StreamingAssets")));
         string persist = Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId);
         Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", persist);
         server::GameServer.Server.Shared();
         GameHost.Build();
         Assert.True(RunUntil(() => Home, 40), "the home village did not show");
+    }
+
+    static string SourceFolder([CallerFilePath] string file = "")
+    {
+        return Path.GetDirectoryName(file);
     }
 
     /// <summary>The home village's HUD is up.</summary>

@@ -5,14 +5,16 @@ using System.Linq;
 using System.Threading;
 using Xunit;
 using GameServer = server::GameServer;
+using Session = CocService.CallCocServiceI;
 
-// The client's own Net.Client() and CocServiceImpl against the stand-in game server.
+// The client's own Net.Client() and CocServiceImpl against the stand-in game server. The scene of
+// the other tests (its user, session and top panel) is put back afterwards.
 public class ServerTests
 {
-    static GameServer.Server Start()
+    static GameServer.Game Start()
     {
         if (Environment.GetEnvironmentVariable("GAME_SERVER_HOST") == null) Environment.SetEnvironmentVariable("GAME_SERVER_HOST", "127.0.0.1");
-        return GameServer.Server.Shared();
+        return GameServer.Server.Shared().game;
     }
 
     static StUser Login(string uuid)
@@ -26,22 +28,38 @@ public class ServerTests
         return StorageStruct.my;
     }
 
-    [Fact]
-    public void LoginReturnsTheStoredVillage()
+    static void AsAnotherUser(Action test)
     {
-        GameServer.Game game = Start().game;
-        StUser my = Login("test-login");
-        server::CocService.NUser stored;
-        lock (game) stored = game.users["test-login"].u;
-        Assert.Equal(stored.id, my.id);
-        Assert.Equal(stored.gold, my.gold);
-        Assert.Equal(2, ((StBuilding)my.buildings[0]).buildingId);   // the Town_Hall comes first
-        Assert.Equal(game.users["test-login"].buildings.Count, my.buildings.Count);
-        Assert.NotEmpty(my.obstacles);
+        StUser my = StorageStruct.my;
+        int session = Session.__uid;
+        NAbsPanel top = NPanelManager.topPanel;
+        NPanelManager.topPanel = null;      // the replies then reach no panel of the scene
+        try { test(); }
+        finally
+        {
+            StorageStruct.my = my;
+            Session.__uid = session;
+            NPanelManager.topPanel = top;
+            if (session == 0) HeartBeat.stop();
+        }
     }
 
     [Fact]
-    public void ABuildAndAMoveShowInTheNextLogin()
+    public void LoginReturnsTheStoredVillage() => AsAnotherUser(() =>
+    {
+        GameServer.Game game = Start();
+        StUser my = Login("test-login");
+        GameServer.User stored;
+        lock (game) stored = game.users["test-login"];
+        Assert.Equal(stored.u.id, my.id);
+        Assert.Equal(stored.u.gold, my.gold);
+        Assert.Equal(2, ((StBuilding)my.buildings[0]).buildingId);   // the Town_Hall comes first
+        Assert.Equal(stored.buildings.Count, my.buildings.Count);
+        Assert.Equal(stored.obstacles.Count, my.obstacles.Count);
+    });
+
+    [Fact]
+    public void ABuildAndAMoveShowInTheNextLogin() => AsAnotherUser(() =>
     {
         Start();
         StUser my = Login("test-build");
@@ -55,8 +73,7 @@ public class ServerTests
         StBuilding cannon = my.buildings.Cast<StBuilding>().First(b => b.id == id);
         Assert.Equal(9, cannon.buildingId);
         Assert.Equal(30, cannon.x);
-        StBuilding moved = my.buildings.Cast<StBuilding>().First(b => b.id == mine.id);
-        Assert.Equal(33, moved.x);
+        Assert.Equal(33, my.buildings.Cast<StBuilding>().First(b => b.id == mine.id).x);
         Assert.True(my.maxBuildId >= id);
-    }
+    });
 }

@@ -1,6 +1,6 @@
 // Stands in for the Unity 4 engine (UnityEngine): Object, GameObject, the components and the transform
 // tree, run headless. The frame loop, lifecycle calls, Instantiate and prefabs live in Engine.cs.
-// Not modelled: rotation in world positions (world = parent position + parent scale x local), physics,
+// World positions follow the parents' position, rotation and scale. Not modelled: physics,
 // rendering and sound output.
 using System;
 using System.Collections;
@@ -270,10 +270,12 @@ namespace UnityEngine
 			if (p == parentT) return;
 			if (p != null && p.IsChildOf(this)) { Debug.LogError("Cannot parent " + name + " under its own child."); return; }
 			Vector3 wp = position, ws = lossyScale;
+			Quaternion wr = rotation;
 			bool was = go.activeInHierarchy;
 			SetParentRaw(p);
 			if (worldPositionStays)
 			{
+				rotation = wr;
 				position = wp;
 				Vector3 ps = p == null ? Vector3.one : p.lossyScale;
 				localScale = new Vector3(Div(ws.x, ps.x), Div(ws.y, ps.y), Div(ws.z, ps.z));
@@ -299,11 +301,16 @@ namespace UnityEngine
 			get { return parentT == null ? localPosition : parentT.TransformPoint(localPosition); }
 			set { localPosition = parentT == null ? value : parentT.InverseTransformPoint(value); }
 		}
-		public Vector3 TransformPoint(Vector3 p) { return position + Vector3.Scale(lossyScale, p); }
+		public Vector3 TransformPoint(Vector3 p)
+		{
+			Vector3 l = localPosition + localRotation * Vector3.Scale(localScale, p);
+			return parentT == null ? l : parentT.TransformPoint(l);
+		}
 		public Vector3 TransformPoint(float x, float y, float z) { return TransformPoint(new Vector3(x, y, z)); }
 		public Vector3 InverseTransformPoint(Vector3 p)
 		{
-			Vector3 d = p - position, s = lossyScale;
+			Vector3 l = parentT == null ? p : parentT.InverseTransformPoint(p);
+			Vector3 d = Quaternion.Inverse(localRotation) * (l - localPosition), s = localScale;
 			return new Vector3(Div(d.x, s.x), Div(d.y, s.y), Div(d.z, s.z));
 		}
 		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
@@ -357,19 +364,18 @@ namespace UnityEngine
 		public int cullingMask = -1;
 		public float aspect { get { return (float)Screen.width / Screen.height; } }
 
-		// Orthographic mapping that ignores rotation: the screen centre is the camera position,
-		// half the screen height spans orthographicSize world units.
+		// Orthographic mapping: the screen centre is the camera position, half the screen height
+		// spans orthographicSize world units, turned by the camera's rotation.
 		public Vector3 ScreenToWorldPoint(Vector3 p)
 		{
 			float k = orthographicSize / (Screen.height / 2f);
-			Vector3 c = transform.position;
-			return new Vector3(c.x + (p.x - Screen.width / 2f) * k, c.y + (p.y - Screen.height / 2f) * k, c.z + p.z);
+			return transform.position + transform.rotation * new Vector3((p.x - Screen.width / 2f) * k, (p.y - Screen.height / 2f) * k, p.z);
 		}
 		public Vector3 WorldToScreenPoint(Vector3 p)
 		{
 			float k = (Screen.height / 2f) / orthographicSize;
-			Vector3 c = transform.position;
-			return new Vector3((p.x - c.x) * k + Screen.width / 2f, (p.y - c.y) * k + Screen.height / 2f, p.z - c.z);
+			Vector3 d = Quaternion.Inverse(transform.rotation) * (p - transform.position);
+			return new Vector3(d.x * k + Screen.width / 2f, d.y * k + Screen.height / 2f, d.z);
 		}
 		public Vector3 ViewportToWorldPoint(Vector3 p) { return ScreenToWorldPoint(new Vector3(p.x * Screen.width, p.y * Screen.height, p.z)); }
 		public Vector3 WorldToViewportPoint(Vector3 p)
@@ -378,7 +384,7 @@ namespace UnityEngine
 			return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z);
 		}
 		public Vector3 ScreenToViewportPoint(Vector3 p) { return new Vector3(p.x / Screen.width, p.y / Screen.height, p.z); }
-		public Ray ScreenPointToRay(Vector3 p) { return new Ray(ScreenToWorldPoint(new Vector3(p.x, p.y, 0f)), Vector3.forward); }
+		public Ray ScreenPointToRay(Vector3 p) { return new Ray(ScreenToWorldPoint(new Vector3(p.x, p.y, 0f)), transform.rotation * Vector3.forward); }
 	}
 
 	public sealed class AudioClip : Object

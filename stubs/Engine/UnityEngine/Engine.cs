@@ -131,15 +131,30 @@ namespace UnityEngine
 		internal static void AddRoot(GameObject g) { if (!g.isAsset && !g.destroyed) roots.Add(g); }
 		internal static void RemoveRoot(GameObject g) { roots.Remove(g); }
 
+		// Where several objects share a name (pooled buildings), each is tried in turn; "#N" names
+		// the N-th child (from 0), for cells cloned under one name.
 		public static GameObject FindPath(string path)
 		{
-			string[] parts = path.Trim('/').Split(new[] { '/' }, 2);
+			string[] parts = path.Trim('/').Split('/');
 			foreach (GameObject g in roots.ToArray())
 			{
-				if (g.destroyed || g.name != parts[0]) continue;
-				if (parts.Length == 1) return g;
-				Transform t = g.transform.Find(parts[1]);
-				if (t != null) return t.gameObject;
+				GameObject found = g.name == parts[0] ? FindPath(g.transform, parts, 1) : null;
+				if (found != null) return found;
+			}
+			return null;
+		}
+
+		static GameObject FindPath(Transform t, string[] parts, int i)
+		{
+			if (t.gameObject.destroyed) return null;
+			if (i == parts.Length) return t.gameObject;
+			int n;
+			if (parts[i].StartsWith("#") && int.TryParse(parts[i].Substring(1), out n))
+				return n >= 0 && n < t.children.Count ? FindPath(t.children[n], parts, i + 1) : null;
+			foreach (Transform c in t.children.ToArray())
+			{
+				GameObject found = c.name == parts[i] ? FindPath(c, parts, i + 1) : null;
+				if (found != null) return found;
 			}
 			return null;
 		}

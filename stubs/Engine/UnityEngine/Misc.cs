@@ -48,12 +48,13 @@ namespace UnityEngine
 		Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, Unknown
 	}
 
-	// The stand-in plays the editor's part. Paths: see streamingAssetsPath and persistentDataPath.
+	// The stand-in plays a standalone player (not the editor, whose shortcuts skip the channel's
+	// billing). Paths: see streamingAssetsPath and persistentDataPath.
 	public static class Application
 	{
 		static string streaming, persistent;
 
-		public static RuntimePlatform platform { get { return RuntimePlatform.WindowsEditor; } }
+		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
 		public static bool isPlaying { get { return true; } }
 		public static bool isEditor { get { return false; } }
 		public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
@@ -187,7 +188,16 @@ namespace UnityEngine
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo)
 		{
 			hitInfo = new RaycastHit();
-			Vector3 o = ray.origin;
+			// The ground: the plane y = 0 for a ray that crosses it, else the plane z = 0.
+			Vector3 o = ray.origin, d = ray.direction;
+			if (Mathf.Abs(d.y) > 1e-6f)
+			{
+				float t = -o.y / d.y;
+				hitInfo.point = new Vector3(o.x + d.x * t, 0f, o.z + d.z * t);
+				hitInfo.distance = Mathf.Abs(t);
+				hitInfo.normal = Vector3.up;
+				return true;
+			}
 			hitInfo.point = new Vector3(o.x, o.y, 0f);
 			hitInfo.distance = Mathf.Abs(o.z);
 			hitInfo.normal = Vector3.back;
