@@ -377,6 +377,25 @@ public static class GameHost
                 (v is GameObject ? ((GameObject)v).transform : ((Component)v).transform).parent = top;
             }
         }
+        // a button's caption and a speaker's words sit in the object the code shows or hides
+        UIPAnnouncement notice = c as UIPAnnouncement;
+        if (notice != null)
+        {
+            notice.okBtnLab.transform.parent = notice.okBtnObj.transform;
+            notice.cancelBtnLab.transform.parent = notice.cancelBtnObj.transform;
+        }
+        UIPAlert alert = c as UIPAlert;
+        if (alert != null)
+        {
+            alert.btnSureLab.transform.parent = alert.alertBtnOkObj.transform;
+            alert.btnCancelLab.transform.parent = alert.alertBtnCancelObj.transform;
+        }
+        UIPGuide guide = c as UIPGuide;
+        if (guide != null)
+        {
+            guide.people1Label.transform.parent = guide.people1.transform;
+            guide.people2Label.transform.parent = guide.people2.transform;
+        }
         UITrHResearch lab = c as UITrHResearch;
         if (lab != null) lab.finishLab.transform.parent = lab.finishBtnObj.transform;   // the price on the finish-now button
         if (c is CellTroopResearch)
