@@ -20,15 +20,21 @@ public static class Scene
     {
         if (started) return;
         started = true;
+        Configure();
+        server::GameServer.Server.Shared();
+        GameHost.Build();
+        Assert.True(RunUntil(() => Home, 40), "the home village did not show");
+    }
+
+    /// <summary>The settings of a test run: this machine's server, the project's data, a fresh data folder.</summary>
+    public static void Configure()
+    {
         if (Environment.GetEnvironmentVariable("GAME_SERVER_HOST") == null)
             Environment.SetEnvironmentVariable("GAME_SERVER_HOST", "127.0.0.1");
         if (Environment.GetEnvironmentVariable("GAME_ASSETS_PATH") == null)
             Environment.SetEnvironmentVariable("GAME_ASSETS_PATH", Path.GetFullPath(Path.Combine(SourceFolder(), "../../Assets/StreamingAssets")));
         string persist = Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId);
         Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", persist);
-        server::GameServer.Server.Shared();
-        GameHost.Build();
-        Assert.True(RunUntil(() => Home, 40), "the home village did not show");
     }
 
     static string SourceFolder([CallerFilePath] string file = "")

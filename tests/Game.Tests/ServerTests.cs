@@ -13,7 +13,7 @@ public class ServerTests
 {
     static GameServer.Game Start()
     {
-        if (Environment.GetEnvironmentVariable("GAME_SERVER_HOST") == null) Environment.SetEnvironmentVariable("GAME_SERVER_HOST", "127.0.0.1");
+        Scene.Configure();
         return GameServer.Server.Shared().game;
     }
 
