@@ -1,5 +1,6 @@
 // Stands in for the game's server: the console program. `dotnet run --project stubs/GameServer [port]`
-// listens on 127.0.0.1:10004 (or the port given, or GAME_SERVER_PORT) until it is stopped.
+// listens on 127.0.0.1:10004 (or the port given, or GAME_SERVER_PORT), and its update host on port
+// 80, until it is stopped.
 using System;
 using System.Threading;
 
@@ -18,7 +19,8 @@ namespace GameServer
             }
             Tables tables = new Tables();
             Server s = Server.Start(port, new Game(tables));
-            Console.WriteLine("stand-in game server on 127.0.0.1:" + s.Port + " (" + tables.buildings.Count + " building rows read)");
+            UpdateHost.Start();
+            Console.WriteLine("stand-in game server on 127.0.0.1:" + s.Port + " (" + tables.buildings.Count + " building rows read), update host on port 80 serving " + UpdateHost.Folder);
             Thread.Sleep(Timeout.Infinite);
             return 0;
         }

@@ -43,14 +43,18 @@ namespace GameServer
         static Server shared;
 
         /// <summary>
-        /// The one server of this process on the given port, started on first use: the client's
-        /// port is fixed, so every test of a test process talks to the same one.
+        /// The one server of this process on the given port, started on first use with the update
+        /// host: the client's ports are fixed, so every test of a test process talks to the same one.
         /// </summary>
         public static Server Shared(int port = 10004)
         {
             lock (typeof(Server))
             {
-                if (shared == null) shared = Start(port);
+                if (shared == null)
+                {
+                    shared = Start(port);
+                    UpdateHost.Start();
+                }
                 return shared;
             }
         }
