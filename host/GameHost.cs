@@ -101,11 +101,11 @@ public static class GameHost
         "_twpos",
     };
 
-    /// <summary>Footprint (tiles a side) of each building prefab.</summary>
-    static readonly Dictionary<string, int> Sizes = new Dictionary<string, int>
+    /// <summary>Rows of stars: "Class.field" -> the sprite the code gives a star that is won; each row holds Sprite_1..3.</summary>
+    static readonly Dictionary<string, string> Stars = new Dictionary<string, string>
     {
-        { "Town_Hall", 4 }, { "Goblin_main_building", 4 }, { "Troop_Housing", 5 }, { "Laboratory", 4 },
-        { "Bow", 4 }, { "Wall", 1 }, { "Worker_Building", 2 }, { "Tesla_Tower", 2 }, { "Communications_mast", 2 },
+        { "UIPAttackEnd.starsObj", "fubeng_jiangying_04" },
+        { "UIPAttackTarget.botLtStar", "fubeng_xingxing_01" },
     };
 
     static readonly Dictionary<string, Type> Prefabs = new Dictionary<string, Type>
@@ -243,8 +243,7 @@ public static class GameHost
         SMapUnit unit = c as SMapUnit;
         if (unit != null)
         {
-            int size;
-            unit.tiled._num = Sizes.TryGetValue(name, out size) ? size : (path.StartsWith("buildings/") ? 3 : 2);
+            unit.tiled._num = Footprint(path, name);
             // inspector values: every unit takes taps; all but obstacles can be dragged
             unit.isClick = true;
             unit.isDrag = !(unit is SObstacle);
@@ -297,6 +296,19 @@ public static class GameHost
         return go;
     }
 
+    /// <summary>Footprint (tiles a side) of a map unit: the width in its table of the row its prefab is named after.</summary>
+    static int Footprint(string path, string name)
+    {
+        if (path.StartsWith("buildings/"))
+        {
+            System.Collections.ArrayList rows = data.DBuildings.getByName(name);
+            return rows.Count > 0 ? ((Database.Building)rows[0]).Width : 3;
+        }
+        if (path.StartsWith("obstacies/")) return data.DObstacles.getByName(name).Width;
+        if (path.StartsWith("decos/")) return data.DDecos.getAll().Cast<Database.Deco>().First(d => d.Name == name).Width;
+        return data.DTraps.getAll().Cast<Database.Trap>().First(t => t.Name == name).Width;
+    }
+
     public static T Add<T>(GameObject go) where T : Component
     {
         return (T)Add(go, typeof(T));
@@ -338,6 +350,10 @@ public static class GameHost
                     if (Holders.TryGetValue(t.Name + "." + f.Name, out template))
                     {
                         Add(child, template);
+                    }
+                    if (Stars.ContainsKey(t.Name + "." + f.Name))
+                    {
+                        for (int i = 1; i <= 3; i++) Child(child.transform, "Sprite_" + i).AddComponent<UISprite>();
                     }
                     f.SetValue(c, child);
                 }
@@ -539,6 +555,15 @@ public static class GameHost
             {
                 if (l.gameObject.activeInHierarchy && !string.IsNullOrEmpty(l.text))
                     sb.Append("  ").Append(l.name).Append(": ").Append(l.text).Append('\n');
+            }
+            foreach (KeyValuePair<string, string> s in Stars)
+            {
+                // a row of stars: how many the code lit
+                string[] key = s.Key.Split('.');
+                GameObject row = key[0] == p.GetType().Name ? (GameObject)p.GetType().GetField(key[1]).GetValue(p) : null;
+                if (row != null && row.activeInHierarchy)
+                    sb.Append("  ").Append(key[1]).Append(": ").Append(row.GetComponentsInChildren<UISprite>().Count(x => x.spriteName == s.Value))
+                        .Append(" of 3 stars\n");
             }
         }
         SMapUnit u = GLVar.selectedUnit as SMapUnit;
