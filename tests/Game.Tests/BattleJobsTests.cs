@@ -165,6 +165,7 @@ public class BattleJobsTests
         int won = StorageStruct.attLoot.attPoint;
         Assert.True(won > 0);
         Assert.Equal(won + "", Label("UIPAttackEnd/boxGet3"));
+        Assert.Contains("starsObj: " + StorageStruct.attLoot.attStarNum + " of 3 stars", Scene.Do("show"));
         // home again is a fresh login: the server gave the loot and the trophies
         Scene.Do("click " + P + "UIPAttackEnd clickOverAttackBtn");
         GoHome();
