@@ -50,6 +50,8 @@ public static class GameHost
         { "UISpellForge.prefableOwn", typeof(CellOwnArmy) },
         { "UISpellForge.prefableUnlock", typeof(CellUnLock) },
         { "UITownHall.prefableUnlock", typeof(CellUnLock) },
+        { "UIBarrack.prefableUnlock", typeof(CellUnLock) },
+        { "UIAllianceCastle.prefableArmy", typeof(CellOwnArmy) },
         { "UITrHResearch.prefableTroop", typeof(CellTroopResearch) },
         { "UITrHResearch.prefableUIC", typeof(UICCharacter) },
         { "UITrHResearch.prefableUICSpell", typeof(UICSpellInfo) },
@@ -79,6 +81,12 @@ public static class GameHost
         { "UICreateSpell.ownGrid", typeof(UIGrid) },
         { "UICreateSpell.createGrid", typeof(UIGrid) },
         { "UITrHResearch.researchGrid", typeof(UIGrid) },
+        { "UIBarrack.armyGrid", typeof(UIGrid) },
+        { "UIBarrack.unlockGrid", typeof(UIGrid) },
+        { "UISpellForge.ownGrid", typeof(UIGrid) },
+        { "UISpellForge.unlockGrid", typeof(UIGrid) },
+        { "UITroopHourse.armyGrid", typeof(UIGrid) },
+        { "UIAllianceCastle.armyGrid", typeof(UIGrid) },
     };
 
     /// <summary>
@@ -403,6 +411,24 @@ public static class GameHost
             // a research cell is a button: it dims its press scale and sound when locked
             c.gameObject.AddComponent<UIButtonScale>();
             c.gameObject.AddComponent<UIButtonSound>();
+        }
+        UIBuiding building = c as UIBuiding;
+        if (building != null)
+        {
+            // the lists the info view fills sit in its part, the list of what the next level unlocks in the upgrade part
+            foreach (string f in new[] { "armyGrid", "ownGrid", "unlockGrid" })
+            {
+                FieldInfo grid = c.GetType().GetField(f);
+                if (grid != null) ((GameObject)grid.GetValue(c)).transform.parent = (f == "unlockGrid" ? building.upgradeObj : building.infoObj).transform;
+            }
+        }
+        CellUnLock unlock = c as CellUnLock;
+        if (unlock != null)
+        {
+            // the cell's icon is a clip or a sprite, whichever the code turns on
+            unlock.wpSWFOrSpr.AddComponent<MovieClipBehaviour>();
+            unlock.wpSWFOrSpr.AddComponent<MeshRenderer>();
+            unlock.wpSWFOrSpr.AddComponent<UISprite>();
         }
         UIPMyAnchor anchor = c as UIPMyAnchor;
         if (anchor != null)
