@@ -72,7 +72,7 @@ public class VillageJobsTests
     }
 
     /// <summary>The first free square of the map of the given size, with a free border around it.</summary>
-    static Vector2 FreeSpot(int size)
+    static Vector2 FreeSpot(int size, params Vector2[] taken)
     {
         for (int x = 2; x < 38 - size; x++)
             for (int y = 2; y < 38 - size; y++)
@@ -80,7 +80,7 @@ public class VillageJobsTests
                 bool free = true;
                 for (int i = -1; i <= size && free; i++)
                     for (int j = -1; j <= size && free; j++)
-                        free = GLVar.lattices[x + i, y + j] == null;
+                        free = GLVar.lattices[x + i, y + j] == null && !taken.Any(t => x + i >= t.x && x + i < t.x + 4 && y + j >= t.y && y + j < t.y + 4);
                 if (free) return new Vector2(x, y);
             }
         throw new InvalidOperationException("the map is full");
@@ -311,6 +311,45 @@ public class VillageJobsTests
         Assert.Equal(0, cannon.cooldown);
         Assert.Equal(1, cannon.lvl);
         Click(Panels + NPanelManager.topPanel.name, "clickCloseView");
+    }
+
+    [Fact]
+    public void EveryBuildingsInfoAndUpgradePanelsOpenWithoutThrowing()
+    {
+        Start();
+        // beside the starter village and its clan castle, the shop's other kinds as if built, each on a free spot
+        server::GameServer.Game g = server::GameServer.Server.Shared().game;
+        var added = new System.Collections.Generic.List<server::GameServer.Bld>();
+        foreach (int kind in new[] { 10, 11, 12, 13, 14, 20, 22 })
+        {
+            Vector2 at = FreeSpot(4, added.Select(b => new Vector2(b.n.x, b.n.y)).ToArray());
+            added.Add(new server::GameServer.Bld { n = new server::CocService.NBuilding { id = 99000 + kind, bid = kind, uid = StorageStruct.my.id, lvl = 1, x = (int)at.x, y = (int)at.y } });
+        }
+        lock (g) g.UserById(StorageStruct.my.id).buildings.AddRange(added);
+        ReturnHome();
+        try
+        {
+            var kinds = Enumerable.Range(0, 1600).Select(i => new Vector2(i / 40, i % 40)).Where(p => GLVar.lattices[(int)p.x, (int)p.y] is SBuilding)
+                .GroupBy(p => GLVar.lattices[(int)p.x, (int)p.y].GetType()).Select(k => k.First()).ToList();
+            Assert.Equal(19, kinds.Count);
+            foreach (Vector2 p in kinds)
+                foreach (string fun in new[] { "clickInfoBtn", "clickUpgradeBtn" })
+                {
+                    if (GLVar.lattices[(int)p.x, (int)p.y] is SAlliance_Castle && fun == "clickUpgradeBtn") continue;   // broken at the start: repair, no upgrade
+                    Engine.Errors.Clear();
+                    Select((int)p.x, (int)p.y);
+                    BarClick(fun);
+                    string shown = Scene.Do("show");
+                    Assert.True(Engine.Errors.Count == 0, GLVar.lattices[(int)p.x, (int)p.y].name + " " + fun + ": " + string.Join("\n", Engine.Errors));
+                    Assert.DoesNotContain("not found", shown);
+                    Click(Panels + NPanelManager.topPanel.name, "clickCloseView");
+                }
+        }
+        finally
+        {
+            lock (g) g.UserById(StorageStruct.my.id).buildings.RemoveAll(added.Contains);
+            ReturnHome();
+        }
     }
 
     [Fact]
