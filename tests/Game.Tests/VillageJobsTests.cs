@@ -329,18 +329,21 @@ public class VillageJobsTests
         ReturnHome();
         try
         {
-            var kinds = Enumerable.Range(0, 1600).Select(i => new Vector2(i / 40, i % 40)).Where(p => GLVar.lattices[(int)p.x, (int)p.y] is SBuilding)
-                .GroupBy(p => GLVar.lattices[(int)p.x, (int)p.y].GetType()).Select(k => k.First()).ToList();
+            Func<Vector2, SBuilding> unit = p => GLVar.lattices[(int)p.x, (int)p.y] as SBuilding;
+            // one unit of each kind, an idle one of the lowest level first
+            var kinds = Enumerable.Range(0, 1600).Select(i => new Vector2(i / 40, i % 40)).Where(p => unit(p) != null).GroupBy(p => unit(p).GetType())
+                .Select(k => k.OrderBy(p => unit(p).stBuilding != null && unit(p).stBuilding.cooldown > 0).ThenBy(p => unit(p).lvl).First()).ToList();
             Assert.Equal(19, kinds.Count);
             foreach (Vector2 p in kinds)
                 foreach (string fun in new[] { "clickInfoBtn", "clickUpgradeBtn" })
                 {
-                    if (GLVar.lattices[(int)p.x, (int)p.y] is SAlliance_Castle && fun == "clickUpgradeBtn") continue;   // broken at the start: repair, no upgrade
                     Engine.Errors.Clear();
                     Select((int)p.x, (int)p.y);
+                    // a broken castle (repair), a busy or a top-level building has no upgrade
+                    if (!UIMainBotAnchor.self.BotWrapBox.GetComponentsInChildren<CellMainBotBtn>().Any(b => b.gameObject.activeInHierarchy && b.clickFunStr == fun)) continue;
                     BarClick(fun);
                     string shown = Scene.Do("show");
-                    Assert.True(Engine.Errors.Count == 0, GLVar.lattices[(int)p.x, (int)p.y].name + " " + fun + ": " + string.Join("\n", Engine.Errors));
+                    Assert.True(Engine.Errors.Count == 0, unit(p).name + " " + fun + ": " + string.Join("\n", Engine.Errors));
                     Assert.DoesNotContain("not found", shown);
                     Click(Panels + NPanelManager.topPanel.name, "clickCloseView");
                 }
