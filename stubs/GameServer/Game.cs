@@ -279,6 +279,7 @@ namespace GameServer
             o.Add(new NSpellLvls { spellLvls = new ArrayList(me.spellLvls.Select(p => new NSpellLvl { spellId = p.Key, lvl = p.Value }).ToList()) });
             o.Add(new NShields { shields = new ArrayList(me.shields) });
             o.Add(new NNpcs { npcs = new ArrayList(me.npcs) });
+            foreach (NTask t in me.tasks) t.schedule = progress(me, t.achievementId);
             o.Add(new NTasks { tasks = new ArrayList(me.tasks) });
             // cdTime: ms until an attack on this village ends; the client waits it out first
             o.Add(new OutIntVal { val = (int)Math.Max(0, me.attackedUntil - now) });
@@ -337,6 +338,26 @@ namespace GameServer
                 int id;
                 if (!int.TryParse(next.Trim(), out id) || tables.achievements.Find(x => x.ID == id) == null) break;
                 if (me.tasks.Find(x => x.achievementId == id) == null) me.tasks.Add(new NTask { achievementId = id });
+            }
+        }
+
+        /// <summary>
+        /// A task's progress as the server knows it, counted as UserTask.checkingTask counts it: stored
+        /// gold or elixir, trophies, troops donated in the clan. The client counts traps, buildings,
+        /// campaign stars and the clan itself at each login; troops trained and buildings destroyed
+        /// are not kept here.
+        /// </summary>
+        int progress(User x, int taskId)
+        {
+            Database.Achievement a = tables.achievements.Find(z => z.ID == taskId);
+            Clan c = clanOf(x);
+            NAllianceMember m = c == null ? null : member(c, x.u.id);
+            switch (a == null ? 0 : a.Action)
+            {
+                case 3: return m == null ? 0 : m.donate;
+                case 4: return x.u.points;
+                case 9: return a.ActionData == "Gold" ? x.u.gold : a.ActionData == "Elixir" ? x.u.elixir : 0;
+                default: return 0;
             }
         }
 

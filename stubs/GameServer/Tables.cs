@@ -23,6 +23,8 @@ namespace GameServer
         public readonly List<Database.ExperienceLevel> expLevels = new List<Database.ExperienceLevel>();
         public readonly List<Database.Character> characters = new List<Database.Character>();
         public readonly List<Database.Spell> spells = new List<Database.Spell>();
+        public readonly List<Database.Trap> traps = new List<Database.Trap>();
+        public readonly List<Database.Deco> decos = new List<Database.Deco>();
 
         public Tables(string dir = null)
         {
@@ -39,6 +41,8 @@ namespace GameServer
             load(dir, "huodong", b => fill(activities, Database.Huodongs.readInstance(new B2Input(b)).datas));
             load(dir, "characters", b => fill(characters, Database.Characters.readInstance(new B2Input(b)).datas));
             load(dir, "spells", b => fill(spells, Database.Spells.readInstance(new B2Input(b)).datas));
+            load(dir, "traps", b => fill(traps, Database.Traps.readInstance(new B2Input(b)).datas));
+            load(dir, "decos", b => fill(decos, Database.Decos.readInstance(new B2Input(b)).datas));
         }
 
         /// <summary>GAME_DATA_DIR, else GAME_ASSETS_PATH/pbs, else the first Assets/StreamingAssets/pbs above the program or the working folder.</summary>

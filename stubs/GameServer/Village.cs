@@ -89,11 +89,11 @@ namespace GameServer
             return b;
         }
 
-        /// <summary>A mine or pump gets its harvest record, a barracks its training queue.</summary>
+        /// <summary>A mine or pump gets its harvest record once it stands (as SBuilding's build end adds it), a barracks its training queue.</summary>
         void addFactory(User x, Bld b, long now)
         {
             int gid = b.n.bid;
-            if (gid == DataGid.GoldMine || gid == DataGid.ElixirPump || gid == 24)
+            if (b.end == 0 && (gid == DataGid.GoldMine || gid == DataGid.ElixirPump || gid == 24))
                 x.resourceFactorys.Add(new NResourceFactory { clientId = b.n.id, lastHarvestDate = now });
             if (gid == DataGid.Barrack)
                 x.characterFactorys.Add(new NCharacterFactory { userBuildingId = b.n.id, items = new ArrayList() });
@@ -124,8 +124,10 @@ namespace GameServer
         void finishBuilding(User x, Bld b)
         {
             if (b.upgrading && (tables.buildings.Count == 0 || tables.Building(b.n.bid, b.n.lvl + 1) != null)) b.n.lvl++;
+            long built = b.upgrading || b.end == 0 ? 0 : Math.Min(b.end, Now());
             b.upgrading = false;
             b.end = 0;
+            if (built > 0 && b.n.bid != DataGid.Barrack) addFactory(x, b, built);   // a new mine or pump produces from then on
             b.n.upgradeTm = 0;
             addExp(x, (int)(tables.BuildMs(b.n.bid, b.n.lvl) / 60000) * 2);
         }
@@ -185,17 +187,19 @@ namespace GameServer
             return max;
         }
 
-        static void spend(User x, string res, int amount)
+        void spend(User x, string res, int amount)
         {
             add(x, res, -amount);
         }
 
-        static void add(User x, string res, int amount)
+        /// <summary>Gold and elixir stop at the storages' capacity, as UIDataUtil.getResAfterReCount caps them.</summary>
+        void add(User x, string res, int amount)
         {
+            int cap = tables.buildings.Count == 0 ? int.MaxValue : capacity(x, res);
             switch (res)
             {
-                case "Gold": x.u.gold = Math.Max(0, x.u.gold + amount); break;
-                case "Elixir": x.u.elixir = Math.Max(0, x.u.elixir + amount); break;
+                case "Gold": x.u.gold = Math.Min(cap, Math.Max(0, x.u.gold + amount)); break;
+                case "Elixir": x.u.elixir = Math.Min(cap, Math.Max(0, x.u.elixir + amount)); break;
                 case "DarkElixir": x.u.darkElixir = Math.Max(0, x.u.darkElixir + amount); break;
                 case "Diamonds": x.u.diamond = Math.Max(0, x.u.diamond + amount); break;
             }
@@ -273,9 +277,9 @@ namespace GameServer
                     if (dia && row != null) spend(me, "Diamonds", gemsForRes(row.BuildCost - cost));
                     Bld b = new Bld { n = new NBuilding { id = id, bid = gid, uid = me.u.id, lvl = 1, x = px, y = py } };
                     me.buildings.Add(b);
-                    addFactory(me, b, now);
                     long ms = tables.BuildMs(gid, 1);
                     b.end = ms > 0 ? now + ms : 0;
+                    addFactory(me, b, now);
                     if (b.end == 0) finishBuilding(me, b);
                     return true;
                 }
@@ -350,6 +354,8 @@ namespace GameServer
                     int px = r.I(), py = r.I(); r.I();
                     seen(me, id);
                     spend(me, res, cost);
+                    Database.Trap row = tables.traps.Find(z => z.ID == trapId);
+                    if (dia && row != null) spend(me, "Diamonds", gemsForRes(row.BuildCost - cost));
                     me.traps.Add(new NTrap { id = id, trapId = trapId, uid = me.u.id, x = px, y = py });
                     return true;
                 }
@@ -373,6 +379,8 @@ namespace GameServer
                     int px = r.I(), py = r.I(); r.I();
                     seen(me, id);
                     spend(me, res, cost);
+                    Database.Deco row = tables.decos.Find(z => z.ID == decoId);
+                    if (dia && row != null) spend(me, "Diamonds", gemsForRes(row.BuildCost - cost));
                     me.decos.Add(new NDeco { id = id, decoId = decoId, uid = me.u.id, x = px, y = py });
                     return true;
                 }
@@ -918,11 +926,14 @@ namespace GameServer
         void seedDefence(User x)
         {
             Report rep = new Report { id = NextId(), attacker = rival, defender = x, start = Now() - 3600000L, star = 1, point = 8, gold = 200, elixir = 200, canRevenge = true, ended = true };
+            int tomb = tombId();
             for (int i = 0; i < 5; i++)
             {
                 // world x,z of tile (-1, 17+i) just off the map's edge: the inverse of STown.getByMapXy2
                 int tx = -1, ty = 17 + i;
                 rep.points.Add(new NAttackPoint { objType = 1, objId = 1, lvl = 1, x = 27 * (tx - ty), y = 777 + 21 * (-tx - ty), lazyTimeMs = i == 0 ? 0 : 500 });
+                // it fell on the map's edge and left a tombstone there, as "dead" records one
+                if (tomb > 0 && !occupied(x, 0, ty)) x.obstacles.Add(new Obs { n = new NObstacle { id = NextId(), obstacleId = tomb, uid = x.u.id, x = 0, y = ty } });
             }
             reports[rep.id] = rep;
             NAttackMail m = new NAttackMail { id = rep.id, attackReportId = rep.id, enemyUserId = rival.u.id, enemyUserName = rival.u.name, enemyUserLvl = rival.u.lvl, robGold = rep.gold, robElixir = rep.elixir, robPoint = rep.point, star = rep.star, createTime = rep.start, point = rival.u.points, canRevenge = true };
@@ -943,7 +954,6 @@ namespace GameServer
             me.u.elixir += rep.elixir;
             me.u.darkElixir += rep.dark;
             addExp(me, rep.exp);
-            me.u.points = Math.Max(0, me.u.points + delta);
             if (rep.npcId > 0)
             {
                 NNpc n = me.npcs.Find(z => z.npcId == rep.npcId);
@@ -954,6 +964,7 @@ namespace GameServer
                 if (rep.star > 0) me.u.lastNpcId = Math.Max(me.u.lastNpcId, rep.npcId);
                 return;
             }
+            me.u.points = Math.Max(0, me.u.points + delta);     // a campaign battle takes no trophies
             User t = rep.defender;
             if (t == null) return;
             t.attackedUntil = 0;

@@ -196,7 +196,7 @@ public class BattleJobsTests
         Assert.Equal("", Label("UIPAttackTarget/timeVal"));
         SMapUnit storage = SCfg.self.battle.defense.buildings.Cast<SMapUnit>().First(u => u is SGold_Storage);
         Vector2 drop = DropBeside(storage);
-        int gold = StorageStruct.my.gold;
+        int gold = StorageStruct.my.gold, points = StorageStruct.my.points;
         // a lightning spell on the storage, then the troops beside it
         CellAttArmy spell = UIPAttackTarget.self.GetComponentsInChildren<CellAttArmy>().First(c => c.vwType == 1 && c.uade.StAttA.dataType == UIDataUtil.DataType.Magic);
         int spells = spell.uade.StAttA.num;
@@ -215,6 +215,7 @@ public class BattleJobsTests
         Scene.Do("click " + P + "UIPAttackEnd clickOverAttackBtn");
         GoHome();
         Assert.Equal(gold + loot, StorageStruct.my.gold);
+        Assert.Equal(points, StorageStruct.my.points);                              // a campaign battle takes no trophies
         Assert.NotNull(StorageStruct.my.getMyNPCById(((Database.Npc)data.DNpcs.getAll()[0]).ID));
         lock (Server) Assert.Equal(spells - 1, Server.UserById(StorageStruct.my.id).spells[1]);     // the cast was reported
     }

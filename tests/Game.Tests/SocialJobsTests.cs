@@ -589,6 +589,7 @@ public class SocialJobsTests
         Home();
         Assert.Equal(gems + reward, StorageStruct.my.diamond);
         Assert.Null(StorageStruct.my.getStUserTaskByTkid(6));
+        Assert.Equal(StorageStruct.my.points, StorageStruct.my.getStUserTaskByTkid(7).rate);     // task 7: trophies, as the login counts them
         LeaveClan();
     }
 }

@@ -146,6 +146,7 @@ public class VillageJobsTests
         Vector2 at = Place(new Vector2(sb.stBuilding.x, sb.stBuilding.y), 3);
         Assert.Equal(gold - 150, StorageStruct.my.gold);
         Assert.True(sb.stBuilding.cooldown > 0 && sb.timeLabel.gameObject.activeInHierarchy);
+        long building = Toolkit.DateEx.newDateLong();
         GameHost.Run(61);
         Scene.Run(1);
         Assert.Equal(0, sb.stBuilding.cooldown);
@@ -157,6 +158,7 @@ public class VillageJobsTests
         Assert.Equal(0, b.cooldown);
         Assert.Equal(pumps + 1, StorageStruct.my.buildings.Cast<StBuilding>().Count(z => z.buildingId == 3));
         Assert.Equal(gold - 150, StorageStruct.my.gold);
+        Assert.True(StorageStruct.my.getresourceFactorys(b.id).lastHarvestDate >= building);     // it produces once built
     }
 
     [Fact]
@@ -188,19 +190,23 @@ public class VillageJobsTests
         Assert.Contains(StorageStruct.my.traps.Cast<StTrap>(), z => z.x == (int)t.x && z.y == (int)t.y);
         Assert.Contains(StorageStruct.my.decos.Cast<StDeco>(), z => z.x == (int)d.x && z.y == (int)d.y);
 
-        // 17: selling asks first (refund below 100 %), then pays back the refund percentage
+        // 17: selling asks first (refund below 100 %), then pays back the refund percentage, up to the storages' capacity
+        int max = StorageStruct.my.getMaxGold();
+        Stock(u => u.gold = max - 250);
         Select((int)t.x, (int)t.y);
         BarClick("clickSellBtn");
         Assert.True(UIPAlert.self.isActive);
         Click(Panels + "UIPAlert", "clickSureBtn");
+        Assert.Equal(max - 250 + 200, StorageStruct.my.gold);
         Select((int)d.x, (int)d.y);
         BarClick("clickSellBtn");
         Click(Panels + "UIPAlert", "clickSureBtn");
-        Assert.Equal(gold - 400 - 1000 + 200 + 100, StorageStruct.my.gold);
+        Assert.Equal(max, StorageStruct.my.gold);
         ReturnHome();
         Assert.DoesNotContain(StorageStruct.my.traps.Cast<StTrap>(), z => z.x == (int)t.x && z.y == (int)t.y);
         Assert.DoesNotContain(StorageStruct.my.decos.Cast<StDeco>(), z => z.x == (int)d.x && z.y == (int)d.y);
-        Assert.Equal(gold - 400 - 1000 + 200 + 100, StorageStruct.my.gold);
+        Assert.Equal(max, StorageStruct.my.gold);
+        Stock(u => u.gold = gold);
     }
 
     // ---- 8 and 12: missing resources or builder --------------------------------------------------
@@ -498,33 +504,30 @@ public class VillageJobsTests
     public void ObstaclesGrowBackAndTombstonesAreClearedForTheirLoot()
     {
         Start();
-        // the village was attacked (a tombstone) and left alone for more than the respawn time (globals 7)
-        Vector2 spot = FreeSpot(1);
+        // the village was attacked (the defence log's battle left tombstones) and left alone for more than the respawn time (globals 7)
         server::GameServer.Game g = server::GameServer.Server.Shared().game;
         int grown;
         lock (g)
         {
             server::GameServer.User me = g.UserById(StorageStruct.my.id);
-            int id = me.obstacles.Max(z => z.n.id) + 500;
-            me.obstacles.Add(new server::GameServer.Obs { n = new server::CocService.NObstacle { id = id, obstacleId = data.DObstacles.getByName("TombStone").ID,
-                uid = me.u.id, x = (int)spot.x, y = (int)spot.y } });
             me.u.lastBuildObstaclesDate = server::GameServer.Game.Now() - 1000L * (UIDataUtil.getGlobalById(7).NumberValue + 60);
             grown = me.obstacles.Count + 1;
         }
         ReturnHome();
         lock (g) Assert.Equal(grown, g.UserById(StorageStruct.my.id).obstacles.Count);
-        int elixir = StorageStruct.my.elixir;
-        // a tap on a tombstone clears it (it is found by its path: a tombstone holds no map tile)
-        SMapUnit tomb = GLVar.tombStones.Cast<SMapUnit>().Single();
+        int elixir = StorageStruct.my.elixir, tombs = GLVar.tombStones.Count;
+        Assert.True(tombs > 0, "no tombstone");
+        // a tap on a tombstone clears them all (it is found by its path: a tombstone holds no map tile)
+        SMapUnit tomb = GLVar.tombStones.Cast<SMapUnit>().First();
         string path = tomb.name;
         for (Transform t = tomb.transform.parent; t != null; t = t.parent) path = t.name + "/" + path;
         Assert.Equal("", Scene.Do("press " + path));
         Scene.Run(1);
-        Assert.Equal(elixir + 10, StorageStruct.my.elixir);
-        Assert.Null(GLVar.lattices[(int)spot.x, (int)spot.y]);
+        Assert.Equal(elixir + 10 * tombs, StorageStruct.my.elixir);
+        Assert.Empty(GLVar.tombStones);
         ReturnHome();
-        Assert.DoesNotContain(StorageStruct.my.obstacles.Cast<StObstacle>(), z => z.x == (int)spot.x && z.y == (int)spot.y);
-        Assert.Equal(elixir + 10, StorageStruct.my.elixir);
+        Assert.DoesNotContain(StorageStruct.my.obstacles.Cast<StObstacle>(), z => z.obstacle().Name == "TombStone");
+        Assert.Equal(elixir + 10 * tombs, StorageStruct.my.elixir);
     }
 
     // ---- 18: builder hut --------------------------------------------------------------------------
