@@ -950,8 +950,8 @@ namespace GameServer
             User me = rep.attacker;
             // trophies as the end panel counts them (FData.endAttacking): a third of the win a star
             int delta = rep.star > 0 ? (int)Math.Ceiling(rep.addPoint / 3.0 * Math.Min(rep.star, 3)) : -rep.subPoint;
-            me.u.gold += rep.gold;
-            me.u.elixir += rep.elixir;
+            add(me, "Gold", rep.gold);
+            add(me, "Elixir", rep.elixir);
             me.u.darkElixir += rep.dark;
             addExp(me, rep.exp);
             if (rep.npcId > 0)

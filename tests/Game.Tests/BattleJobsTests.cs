@@ -169,8 +169,8 @@ public class BattleJobsTests
         // home again is a fresh login: the server gave the loot and the trophies
         Scene.Do("click " + P + "UIPAttackEnd clickOverAttackBtn");
         GoHome();
-        Assert.Equal(gold + lootGold, StorageStruct.my.gold);
-        Assert.Equal(elixir + lootElixir, StorageStruct.my.elixir);
+        Assert.Equal(System.Math.Min(gold + lootGold, StorageStruct.my.getMaxGold()), StorageStruct.my.gold);
+        Assert.Equal(System.Math.Min(elixir + lootElixir, StorageStruct.my.getMaxElixir()), StorageStruct.my.elixir);
         Assert.Equal(points + won, StorageStruct.my.points);
         // the batched reports made the defender's log: the troops dropped, the star and the loot
         lock (Server)
@@ -215,7 +215,7 @@ public class BattleJobsTests
         Assert.True(Scene.RunUntil(() => UIPAttackEnd.self.isActive, 5), "no end panel");
         Scene.Do("click " + P + "UIPAttackEnd clickOverAttackBtn");
         GoHome();
-        Assert.Equal(gold + loot, StorageStruct.my.gold);
+        Assert.Equal(System.Math.Min(gold + loot, StorageStruct.my.getMaxGold()), StorageStruct.my.gold);   // up to the storages' capacity
         Assert.Equal(points, StorageStruct.my.points);                              // a campaign battle takes no trophies
         Assert.NotNull(StorageStruct.my.getMyNPCById(((Database.Npc)data.DNpcs.getAll()[0]).ID));
         lock (Server) Assert.Equal(spells - 1, Server.UserById(StorageStruct.my.id).spells[1]);     // the cast was reported

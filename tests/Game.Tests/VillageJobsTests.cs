@@ -128,7 +128,8 @@ public class VillageJobsTests
     {
         Scene.Start();
         if (!Scene.Home || GLVar.state != STown.State.load) ReturnHome();
-        if (StorageStruct.my.gold < 4000 || StorageStruct.my.elixir < 4000 || StorageStruct.my.diamond < 300)
+        if (StorageStruct.my.gold < 4000 || StorageStruct.my.elixir < 4000 || StorageStruct.my.diamond < 300
+            || StorageStruct.my.gold > StorageStruct.my.getMaxGold() - 1000 || StorageStruct.my.elixir > StorageStruct.my.getMaxElixir() - 1000)
             Stock(u => { u.gold = 6000; u.elixir = 6000; u.diamond = 500; });
         Assert.True(Scene.Home);
     }
@@ -546,17 +547,18 @@ public class VillageJobsTests
     public void ObstaclesGrowBackAndTombstonesAreClearedForTheirLoot()
     {
         Start();
-        // the village was attacked (the defence log's battle left tombstones) and left alone for more than the respawn time (globals 7)
+        // the village was attacked (the defence log's battle left tombstones) and left alone for five respawn times (globals 7):
+        // five tries, as each looks for room from a random tile
         server::GameServer.Game g = server::GameServer.Server.Shared().game;
-        int grown;
+        int before;
         lock (g)
         {
             server::GameServer.User me = g.UserById(StorageStruct.my.id);
-            me.u.lastBuildObstaclesDate = server::GameServer.Game.Now() - 1000L * (UIDataUtil.getGlobalById(7).NumberValue + 60);
-            grown = me.obstacles.Count + 1;
+            me.u.lastBuildObstaclesDate = server::GameServer.Game.Now() - 1000L * (UIDataUtil.getGlobalById(7).NumberValue * 5 + 60);
+            before = me.obstacles.Count;
         }
         ReturnHome();
-        lock (g) Assert.Equal(grown, g.UserById(StorageStruct.my.id).obstacles.Count);
+        lock (g) Assert.True(g.UserById(StorageStruct.my.id).obstacles.Count > before, "no obstacle grew");
         int elixir = StorageStruct.my.elixir, tombs = GLVar.tombStones.Count;
         Assert.True(tombs > 0, "no tombstone");
         // a tap on a tombstone clears them all (it is found by its path: a tombstone holds no map tile)
