@@ -388,7 +388,7 @@ public class FPublic {
 	public static SFUnit getNearestUnit2(SMapUnit unit, bool inRange) {
 		if (unit == null) return null;
 
-		ArrayList allUnits = enemiesOf (unit);
+		ArrayList allUnits = getUnitsInRadius (Vector2.zero, -1, unit.isOffense);	// the other side, all of it
 
 		Vector2 p1 = new Vector2 (unit.transform.localPosition.x, unit.transform.localPosition.y);
 
@@ -424,7 +424,7 @@ public class FPublic {
 
 		if (center == null || attacker == null) return tempResults;
 
-		ArrayList allUnits = enemiesOf (attacker);
+		ArrayList allUnits = getUnitsInRadius (Vector2.zero, -1, attacker.isOffense);	// the other side, all of it
 
 		Vector2 p1 = new Vector2 (center.transform.localPosition.x, center.transform.localPosition.y);
 
@@ -444,22 +444,6 @@ public class FPublic {
 		allUnits = null;
 
 		return tempResults;
-	}
-
-	// The other side of the battle from attacker: the defence's troops and buildings, or the troops on the field.
-	static ArrayList enemiesOf(SFUnit attacker) {
-		ArrayList allUnits = new ArrayList();
-		if (attacker.isOffense) {
-			if (SCfg.self.battle.defense != null) {
-				allUnits.AddRange (SCfg.self.battle.defense.characters);
-				allUnits.AddRange (SCfg.self.battle.defense.buildings);
-			}
-		} else {
-			if (SCfg.self.battle.offense != null) {
-				allUnits.AddRange (SCfg.self.battle.offense.runCharacters);
-			}
-		}
-		return allUnits;
 	}
 
 	// A trap is set off by the troops its AirTrigger/GroundTrigger allow; others as isAttackTarget.
