@@ -135,6 +135,7 @@ public class CellEmail : UIEventListener {
 				newObj = NGUITools.AddChild( AttackArmyWrap ,prefableAttackArmy);
 			} else {
 				newObj = trans.gameObject ;
+				newObj.SetActive(true);
 			}
 			
 			newObj.transform.localPosition = posItem ;			//定位
@@ -167,6 +168,7 @@ public class CellEmail : UIEventListener {
 		// Here zero stars counts as a win for this player, so the stars are shown only on a loss.
 		bool isWin = oneAttackMail.starNum == 0 ;
 		string result ="";
+		var point = oneAttackMail.robPoint;
 		
 		if (isWin) {
 			result = data.DTexts.getStrByTid("TID_YOU_WIN" );
@@ -197,13 +199,12 @@ public class CellEmail : UIEventListener {
 				}
 			}
 
-			// The sign flip writes back into the mail, so drawing the same mail again flips the
-			// point loss back to positive.
-			oneAttackMail.robPoint = -oneAttackMail.robPoint;
+			// The sign flip is applied to a local copy, so the stored mail keeps its value.
+			point = -point;
 		}
 		
 		resultLab.text = result ;
-		resultPoint.text = oneAttackMail.robPoint + "";
+		resultPoint.text = point + "";
 		
 		btnReplay.text = data.DTexts.getStrByTid("TID_RESTART_REPLAY_BUTTON");
 		btnRevenge.text = data.DTexts.getStrByTid("TID_REVENGE");

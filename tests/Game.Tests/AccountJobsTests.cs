@@ -345,7 +345,7 @@ public class AccountJobsTests
         shown = Scene.Do("show");
         Assert.Contains("mailTag1: Defense log", shown);
         Assert.Contains("playerName: " + rival.u.name, shown);
-        Assert.Contains("resultPoint: 9", shown);
+        Assert.Contains("resultPoint: -9", shown);                 // a lost defence, however often the cell is drawn
         Scene.Do("click " + Panels + "UIPMail");
         Assert.True(Scene.RunUntil(() => Scene.Home && NPanelManager.topPanel == UIPMyAnchor.self, 3));
         lock (Game) Me.attackMails.RemoveAll(m => m.id == 990001);   // no report stands behind it
