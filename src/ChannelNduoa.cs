@@ -13,6 +13,7 @@ public class ChannelNduoa:MonoBehaviour {
 	}
 	
 	public void init(CallbackNoneParam callback){
+		initCallback = callback;
 		GLVar.uid = Utl.uuid();
 	}
 	
