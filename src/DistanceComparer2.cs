@@ -27,6 +27,6 @@ public class DistanceComparer2 : IComparer
         // Only x and y of localPosition count, so depth differences never affect the order.
         float dist = Vector2.Distance(new Vector2(this.go.transform.localPosition.x, this.go.transform.localPosition.y), new Vector2(gameObject.transform.localPosition.x, gameObject.transform.localPosition.y));
         float otherDist = Vector2.Distance(new Vector2(this.go.transform.localPosition.x, this.go.transform.localPosition.y), new Vector2(otherObject.transform.localPosition.x, otherObject.transform.localPosition.y));
-        return ((((otherDist - dist) == 0.001f) ? 0 : ((otherDist - dist) > 0f) ? -1 : 1));
+        return ((((otherDist - dist) == 0f) ? 0 : ((otherDist - dist) > 0f) ? -1 : 1));
     }
 }
