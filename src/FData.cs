@@ -24,6 +24,7 @@ public class FData  {
 	private static bool isSendDestroyTrap;
 	private static bool isSendDropCharacter;
 	private static bool isSendDead;
+	private static readonly object dataLock = new object();
 
 	public FData(){
 		self = this;
@@ -193,32 +194,35 @@ public class FData  {
 	public static void addRobResourceitem(SBuilding sBuilding, int num, string type){
 		try
 		{
-			System.Collections.ArrayList list = FData.robResource.items;
-			int spawner_id = 0;
-			if(sBuilding is SGold_Mine || sBuilding is SElixir_Pump)
+			lock(dataLock)
 			{
-				spawner_id = sBuilding.stBuilding.id;
-			}
-			foreach(CocService.RobResourceItem item in list)
-			{
-				if(item.userBuildingId == spawner_id && type == item.resourceType)
+				System.Collections.ArrayList list = FData.robResource.items;
+				int spawner_id = 0;
+				if(sBuilding is SGold_Mine || sBuilding is SElixir_Pump)
 				{
-					item.num += num;
-					return;
+					spawner_id = sBuilding.stBuilding.id;
 				}
-			}
-			CocService.RobResourceItem robItem = new CocService.RobResourceItem();
-			robItem.num = num;
-			robItem.userBuildingId = spawner_id;
-			robItem.resourceType = type;
-			list.Add(robItem);
-			
-			// Only the first item after a send schedules a timer; later items ride along in the
-			// same batch.
-			if(!isSendHarvest)
-			{
-				isSendHarvest = true;
-				sendHarvestTimeer = Toolkit.TimerEx.schedule(sendHarvest, null, 10000);
+				foreach(CocService.RobResourceItem item in list)
+				{
+					if(item.userBuildingId == spawner_id && type == item.resourceType)
+					{
+						item.num += num;
+						return;
+					}
+				}
+				CocService.RobResourceItem robItem = new CocService.RobResourceItem();
+				robItem.num = num;
+				robItem.userBuildingId = spawner_id;
+				robItem.resourceType = type;
+				list.Add(robItem);
+				
+				// Only the first item after a send schedules a timer; later items ride along in the
+				// same batch.
+				if(!isSendHarvest)
+				{
+					isSendHarvest = true;
+					sendHarvestTimeer = Toolkit.TimerEx.schedule(sendHarvest, null, 10000);
+				}
 			}
 		}
 		catch(Exception e)
@@ -237,11 +241,14 @@ public class FData  {
 				return;
 			}
 			int reportId = StorageStruct.my.lastAttackReportId;
-			Net.Client().harvest(reportId, robResource);
-			// Cleared right after the call, so anything added between the call and Clear is
-			// dropped.
-			robResource.items.Clear();
-			isSendHarvest = false;
+			lock(dataLock)
+			{
+				Net.Client().harvest(reportId, robResource);
+				// Cleared right after the call; adds wait on the same lock, so nothing lands
+				// between the call and Clear.
+				robResource.items.Clear();
+				isSendHarvest = false;
+			}
 		}
 		catch(Exception e)
 		{
@@ -252,23 +259,26 @@ public class FData  {
 	public static void addDestroyBuilding(SBuilding sBuilding){
 		try
 		{
-			System.Collections.ArrayList list = FData.destroyBuildings.ids;
-			int id = sBuilding.stBuilding.id;
+			lock(dataLock)
+			{
+				System.Collections.ArrayList list = FData.destroyBuildings.ids;
+				int id = sBuilding.stBuilding.id;
 
-			// Duplicate ids are ignored, so each building is reported once per batch.
-			foreach(int number in list)
-			{
-				if(number == id)
+				// Duplicate ids are ignored, so each building is reported once per batch.
+				foreach(int number in list)
 				{
-					return;
+					if(number == id)
+					{
+						return;
+					}
 				}
-			}
-			list.Add(id);
+				list.Add(id);
 			
-			if(!isSendDestroyBuilding)
-			{
-				isSendDestroyBuilding = true;
-				sendDestroyBuildingTimeer = Toolkit.TimerEx.schedule(sendDestroyBuilding, null, 10000);
+				if(!isSendDestroyBuilding)
+				{
+					isSendDestroyBuilding = true;
+					sendDestroyBuildingTimeer = Toolkit.TimerEx.schedule(sendDestroyBuilding, null, 10000);
+				}
 			}
 		}
 		catch(Exception e)
@@ -285,9 +295,12 @@ public class FData  {
 				return;
 			}
 			int reportId = StorageStruct.my.lastAttackReportId;
-			Net.Client().destroyBuilding(reportId, destroyBuildings);
-			destroyBuildings.ids.Clear();
-			isSendDestroyBuilding = false;
+			lock(dataLock)
+			{
+				Net.Client().destroyBuilding(reportId, destroyBuildings);
+				destroyBuildings.ids.Clear();
+				isSendDestroyBuilding = false;
+			}
 		}
 		catch(Exception e)
 		{
@@ -298,22 +311,25 @@ public class FData  {
 	public static void addDestroyTrap(STrap sTrap){
 		try
 		{
-			System.Collections.ArrayList list = FData.destroyTraps.ids;
-			int id = sTrap.stTrap.id;
-			
-			foreach(int number in list)
+			lock(dataLock)
 			{
-				if(number == id)
+				System.Collections.ArrayList list = FData.destroyTraps.ids;
+				int id = sTrap.stTrap.id;
+			
+				foreach(int number in list)
 				{
-					return;
+					if(number == id)
+					{
+						return;
+					}
 				}
-			}
-			list.Add(id);
+				list.Add(id);
 			
-			if(!isSendDestroyTrap)
-			{
-				isSendDestroyTrap = true;
-				sendDestroyTrapTimeer = Toolkit.TimerEx.schedule(sendDestroyTrap, null, 10000);
+				if(!isSendDestroyTrap)
+				{
+					isSendDestroyTrap = true;
+					sendDestroyTrapTimeer = Toolkit.TimerEx.schedule(sendDestroyTrap, null, 10000);
+				}
 			}
 		}
 		catch(Exception e)
@@ -330,9 +346,12 @@ public class FData  {
 				return;
 			}
 			int reportId = StorageStruct.my.lastAttackReportId;
-			Net.Client().destroyTrap(reportId, destroyTraps);
-			destroyTraps.ids.Clear();
-			isSendDestroyTrap = false;
+			lock(dataLock)
+			{
+				Net.Client().destroyTrap(reportId, destroyTraps);
+				destroyTraps.ids.Clear();
+				isSendDestroyTrap = false;
+			}
 		}
 		catch(Exception e)
 		{
@@ -353,12 +372,15 @@ public class FData  {
 			nAttackPoint.y = attackArmy.y;
 			nAttackPoint.objId = attackArmy.gid;
 
-			nAttackPoints.attackPoints.Add(nAttackPoint);
-
-			if(!isSendDropCharacter)
+			lock(dataLock)
 			{
-				isSendDropCharacter = true;
-				sendDropCharacterTimeer = Toolkit.TimerEx.schedule(sendDropCharacter, null, 10000);
+				nAttackPoints.attackPoints.Add(nAttackPoint);
+
+				if(!isSendDropCharacter)
+				{
+					isSendDropCharacter = true;
+					sendDropCharacterTimeer = Toolkit.TimerEx.schedule(sendDropCharacter, null, 10000);
+				}
 			}
 		}
 		catch(Exception e)
@@ -378,9 +400,12 @@ public class FData  {
 			}
 
 			int reportId = StorageStruct.my.lastAttackReportId;
-			Net.Client().dropCharacter(reportId, nAttackPoints);
-			nAttackPoints.attackPoints.Clear();
-			isSendDropCharacter = false;
+			lock(dataLock)
+			{
+				Net.Client().dropCharacter(reportId, nAttackPoints);
+				nAttackPoints.attackPoints.Clear();
+				isSendDropCharacter = false;
+			}
 		}
 		catch(Exception e)
 		{
@@ -394,12 +419,15 @@ public class FData  {
 			CocService.Dead dead = new CocService.Dead();
 			dead.x = x;
 			dead.y = y;
-			FData.deads.deads.Add(dead);
-
-			if(!isSendDead)
+			lock(dataLock)
 			{
-				isSendDead = true;
-				sendDeadTimeer = Toolkit.TimerEx.schedule(sendDead, null, 10000);
+				FData.deads.deads.Add(dead);
+
+				if(!isSendDead)
+				{
+					isSendDead = true;
+					sendDeadTimeer = Toolkit.TimerEx.schedule(sendDead, null, 10000);
+				}
 			}
 		}
 		catch(Exception e)
@@ -416,9 +444,12 @@ public class FData  {
 				return;
 			}
 			int reportId = StorageStruct.my.lastAttackReportId;
-			Net.Client().dead(reportId, deads);
-			deads.deads.Clear();
-			isSendDead = false;
+			lock(dataLock)
+			{
+				Net.Client().dead(reportId, deads);
+				deads.deads.Clear();
+				isSendDead = false;
+			}
 		}
 		catch(Exception e)
 		{
