@@ -659,14 +659,11 @@ public class FPublic {
 			angleTemp = Utl.calculateAngle (p2, p3);
 			angle = angleOriginal - angleTemp;
 
-			// Within 10 degrees, a wall already under attack is taken at once. The else-if repeats
-			// the same test, so its nearest-wall branch is never reached and only a wall under
-			// attack can be returned.
-			if (Mathf.Abs (angle) < 10) {
-				if (wall.isOnAttacking) {
-					result = wall;
-					break;
-				}
+			// Within 10 degrees, a wall already under attack is taken at once. Otherwise the
+			// nearest wall within 10 degrees is kept.
+			if (Mathf.Abs (angle) < 10 && wall.isOnAttacking) {
+				result = wall;
+				break;
 			} else if (Mathf.Abs (angle) < 10) {
 				temp = Vector2.Distance (p1, p2);
 				if (dis <= 0.01f || dis >= temp) {
