@@ -25,10 +25,10 @@ public abstract class NAbsPanel : UIEventListener {
 	private bool isOnNetWork = false;
 	
 	/// <summary>
-	/// Static, so every panel instance shares this one queue.
+	/// Each panel keeps its own queue, so a reply is handled by the panel it was sent to.
 	/// </summary>
 	[HideInInspector]
-	public static Queue<OnNetWorkData> networkQueue = new Queue<OnNetWorkData>();
+	public Queue<OnNetWorkData> networkQueue = new Queue<OnNetWorkData>();
 	
 	
 	public abstract void showPanel();
@@ -105,10 +105,10 @@ public abstract class NAbsPanel : UIEventListener {
 		if (!base.gameObject.active)
 		{
 			NGUITools.SetActive(base.gameObject, true);
-			
-			isActive = true;
-			NPanelManager.showingPanels[gameObject.name]=this;
 		}
+		
+		isActive = true;
+		NPanelManager.showingPanels[gameObject.name]=this;
 		
 		float zIndex = transform.localPosition.z;
 		
