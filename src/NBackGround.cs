@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 
 public class NBackGround : MonoBehaviour
 {
@@ -6,7 +7,8 @@ public class NBackGround : MonoBehaviour
 	/// <summary>
 	/// Runs once. A 1920-wide screen with zoomValue 2 gives x 960.
 	/// </summary>
-	void Awake(){
+	IEnumerator Start(){
+		yield return null;
 		Vector3 size = transform.localScale;
 		size.x = Screen.width / NSetZoom.zoomValue;
 		size.y = Screen.height /NSetZoom.zoomValue;
