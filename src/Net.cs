@@ -29,25 +29,26 @@ public class Net
     {
         Monitor.Enter(SingleQ);
         SingleQ.Enqueue(p);
-        Monitor.Exit(SingleQ);
         if (t == null)
         {
             t = new Thread(new ThreadStart(SendData));
             t.Start();
         }
+        Monitor.Exit(SingleQ);
     }
 
     private static void SendData()
     {
-        while (SingleQ.Count > 0)
+        while (true)
         {
             Monitor.Enter(SingleQ);
-            // Count is checked again under the lock because clearSendData may have emptied the
+            // Count is checked under the lock because clearSendData may have emptied the
             // queue.
             if (SingleQ.Count <= 0)
             {
+                t = null;
                 Monitor.Exit(SingleQ);
-                break;
+                return;
             }
             NetworkPackage p = null;
             try
