@@ -98,7 +98,7 @@ public class Tcp {
                 break;
             int count = ns.Read(b, off + n, len - n);
             if (0 == count) {
-                continue;
+                throw new System.IO.EndOfStreamException("connection closed after " + n + " of " + len + " bytes");
             }
             if (count < 0) {
                 return;
