@@ -504,9 +504,9 @@ public abstract class SFCharacter : SFUnit {
                             m_currNearestUnit = FPublic.getNearestUnit (this);
                         }
                         if (inAttackRange (m_currNearestUnit)) {
-                            // The range is checked on m_currNearestUnit, but target is taken from
-                            // m_NearestUnit.
-                            target = m_NearestUnit;
+                            // The range is checked on m_currNearestUnit, and target is taken from
+                            // it as well.
+                            _target = m_currNearestUnit;
                             OnArriveTarget (null);
                         }
                     }
@@ -705,6 +705,7 @@ public abstract class SFCharacter : SFUnit {
             if (unitsInScan == null || unitsInScan.Count == 0) {
                 m_NearestUnit = null;
                 m_currNearestUnit = null;
+                state = ESprite.State.IDLE;
                 finishPathFinding ();
                 return;
             }
@@ -761,6 +762,7 @@ public abstract class SFCharacter : SFUnit {
                         finishPathFinding ();
                         return;
                 }
+                state = ESprite.State.IDLE;
             }
         } catch (Exception ee) {            
             TaklingData.self.OnError (ee.ToString ());
@@ -912,6 +914,7 @@ public abstract class SFCharacter : SFUnit {
                        
                 } else {
                     // When no candidate's path succeeded, the search runs again from the start.
+                    state = ESprite.State.IDLE;
                     _doSearchTargert (false);
                 }
             } else {
@@ -936,6 +939,7 @@ public abstract class SFCharacter : SFUnit {
             state = ESprite.State.ATTACK;
             _target = m_NearestUnit;
         } else {
+            state = ESprite.State.IDLE;
             _doSearchTargert (false);
         }
 
@@ -971,10 +975,12 @@ public abstract class SFCharacter : SFUnit {
                 _target = m_NearestUnit;
             } else {
                 Debug.Log("_doSearchTargert 1111111");
+                state = ESprite.State.IDLE;
                 _doSearchTargert (false);
             }
         } else {
             Debug.Log("_doSearchTargert 2222222");
+            state = ESprite.State.IDLE;
             _doSearchTargert (false);
         }
     }
