@@ -120,7 +120,7 @@ public class SFHealer : SFCharacter
 
         // Healing stops once the target is back at full Hitpoints. The healer goes IDLE until the
         // next timed search.
-        if (isDead || !isArriveTarget || ((SFCharacter)target).mAttr.data.Hitpoints == target.currHitpoints)
+        if (isDead || !isArriveTarget || (target != null && ((SFCharacter)target).mAttr.data.Hitpoints == target.currHitpoints))
         {
             state = ESprite.State.IDLE;
             
