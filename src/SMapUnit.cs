@@ -951,7 +951,7 @@ public abstract class SMapUnit : SFUnit
     public MovieClipBehaviour explosionMovieClip;
     /// <summary>
     /// Called when an attack animation finishes. A single-role defence fires only while in the
-    /// attack state. With several roles, each one in the attack state fires.
+    /// attack state. With several roles, one attack fires when any of them is in the attack state.
     /// </summary>
     private void finishGridMovieClip()
     {
@@ -982,11 +982,13 @@ public abstract class SMapUnit : SFUnit
                     se.hide();
                 }
             }
+            bool attacked = false;
             foreach (SRole srole in sRoles)
             {
-                if (srole.state == SRole.State.Attack)
+                if (srole.state == SRole.State.Attack && !attacked)
                 {
                     doAttack();
+                    attacked = true;
                 }
                 if (this is SArcher_Tower)
                 {
@@ -2320,16 +2322,17 @@ public abstract class SMapUnit : SFUnit
                         // A unit whose name matches PreferredTarget gets its damage multiplied by
                         // PreferredTargetDamageMod. For example, 20 damage with mod 3 becomes 60.
                         // An empty PreferredTarget skips the check.
+                        int itemDamage = Damage;
                         if (PreferredTarget != string.Empty && item is SFCharacter)
                         {
                             SFCharacter sfc = (SFCharacter)item;
                             string name = sfc.mAttr.data.Name;
                             if (PreferredTarget == name)
                             {
-                                Damage *= PreferredTargetDamageMod;
+                                itemDamage *= PreferredTargetDamageMod;
                             }
                         }
-                        item.onHurt(Damage, false);
+                        item.onHurt(itemDamage, false);
                     }
                 }
                 else
@@ -2760,6 +2763,7 @@ public abstract class SMapUnit : SFUnit
         {
             if (explosionMovieClip != null)
             {
+                explosionMovieClip.movieClip.removeEventListener(CEvent.ENTER_FRAME, enterFarme);
                 NGUITools.SetActive(explosionMovieClip.gameObject, false);
                 SCfg.self.explosion2Pool.returnObject(explosionMovieClip);
                 // Ruins stay visible for 5 s after the explosion ends, and then hideRuins removes
