@@ -62,7 +62,9 @@ using UnityEngine;
 			//删除陷阱
 		public void delDeco()
 		{
+			// A trap placed in this session sits in decos, one loaded with the village in traps.
 			defense.traps.Remove (this);
+			defense.decos.Remove (this);
 			StorageStruct.my.traps.Remove(stTrap);
 			// The lattice cells are freed before the object is destroyed.
 			STown.emptyLattice(poor(nowXY, initXY), tiled._num, this);
