@@ -74,13 +74,15 @@ public class SortClan: IComparer {
             return 1;    
         }
         
-        // This never returns 0, even for equal ids, so Compare(a, a) gives 1 and a sort may see
-        // the order as inconsistent.
+        // Equal dates fall back to the higher id first; equal dates and ids compare as equal,
+        // so Compare(a, a) gives 0.
         if (o1i > o2i) {
             return -1;
+        } else if (o1i < o2i) {
+            return 1;
         }
         
-        return 1;
+        return 0;
     }
 
 }
