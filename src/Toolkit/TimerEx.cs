@@ -38,7 +38,8 @@ namespace Toolkit
                 fn(v);
                 timer.Dispose();
             };
-            timer = new Timer(cf, null, initialDelay, -1);
+            timer = new Timer(cf, null, Timeout.Infinite, -1);
+            timer.Change(initialDelay, -1);
             return timer;
         }
         //fn(v),t,delay
@@ -83,7 +84,8 @@ namespace Toolkit
                 if (t <= 0)
                     timer.Dispose();
             };
-            timer = new Timer(cf, null, initialDelay, delay);
+            timer = new Timer(cf, null, Timeout.Infinite, -1);
+            timer.Change(initialDelay, delay);
             return timer;
         }
 
