@@ -88,8 +88,10 @@ public class UIButtonScaleCall : UIButtonScale {
 	void OnClick()
 	{
 		// Press runs before click, so its tween exists and this sets the finish callback on it;
-		// with no TweenScale present, tc is null and this throws.
+		// with no TweenScale present, nothing is set.
+		if (tweenTarget == null) return;
 		TweenScale tc = tweenTarget.GetComponent<TweenScale>();
+		if (tc == null) return;
 		tc.eventReceiver = eventReceiver;
 		tc.callWhenFinished = callWhenFinished;
 	}	
