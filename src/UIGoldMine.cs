@@ -113,6 +113,10 @@ public class UIGoldMine : UIBuiding {
     void invokeCapacityVal(){
 
         sumS += preS;
+        if( sumS >= uide.bEntity.ResourceMax ){
+            sumS = uide.bEntity.ResourceMax;
+            CancelInvoke( "invokeCapacityVal" );
+        }
         // The shown amount is truncated, e.g. a total of 10.7 shows as 10.
         goldProductVal = (int)sumS;
 
