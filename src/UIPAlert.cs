@@ -267,9 +267,10 @@ public class UIPAlert : UIPBase {
 		// Keeps the bottom bar hidden because the shop opens straight away and takes over the
 		// screen.
 		isReShowMainBot = false;
+		var keepUide = this.uide;
 		closeUIPAlertView();
 		UIPShop.self.VW_Type = 2;
-		UIPShop.self.uide = this.uide;
+		UIPShop.self.uide = keepUide;
 		NPanelManager.showTopPanel(UIPShop.self, true, true);
 	}
 #endregion
