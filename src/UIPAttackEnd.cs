@@ -74,11 +74,11 @@ public class UIPAttackEnd : UIPBase
         // Any star at all counts as a win.
         bool isWin = StorageStruct.attLoot.attStarNum > 0;
         string endSound = "winwinwin";
+        var shownPoint = StorageStruct.attLoot.attPoint;
         if (isWin == false)
         {
-            // This negates the stored value itself, so the shared loot record changes on a loss.
-            // Calling initSelfView twice flips the sign back.
-            StorageStruct.attLoot.attPoint = -StorageStruct.attLoot.attPoint; //失败扣除杯数;
+            // Only the displayed value is negated on a loss; the shared loot record is left as is.
+            shownPoint = -shownPoint; //失败扣除杯数;
             endSound = "battle_lost_02";
         }
         string resultstr = winStr;
@@ -97,7 +97,7 @@ public class UIPAttackEnd : UIPBase
         this.boxGetTit.text = data.DTexts.getStrByTid("TID_WHAT_YOU_GOT");
         this.boxGet1.text = StorageStruct.attLoot.attGetGold + "";
         this.boxGet2.text = StorageStruct.attLoot.attGetElixir + "";
-        this.boxGet3.text = StorageStruct.attLoot.attPoint + "";
+        this.boxGet3.text = shownPoint + "";
         // The trophy row is hidden for single-player fights.
         this.pointObj.SetActive(!isFightPVE);
         this.lostMS.text = data.DTexts.getStrByTid("TID_TROOPS_USED");
