@@ -198,8 +198,11 @@ public class UIPBase : NAbsPanel
                             }
                             StClanRequestTroop rt = StorageStruct.my.getClanRequestTroop(rid);
                             // The donated unit's housing space is added to the request's used
-                            // space; tchar is dereferenced even when the lookup returned null.
-                            rt.usedSpace += tchar.character().HousingSpace;
+                            // space when the lookup found the unit.
+                            if (tchar != null)
+                            {
+                                rt.usedSpace += tchar.character().HousingSpace;
+                            }
                             StorageStruct.my.removeTroopArmy(rid, gid);
                             StorageStruct.my.clanCurTroopMap = null;
                         }
@@ -383,9 +386,9 @@ public class UIPBase : NAbsPanel
             // The overlay starts where the current fill ends and spans addRate of the full width;
             // fullSize.x 200, curRate 0.5, addRate 0.25 gives x 100 and width 50.
             float x = fullSize.x * curRate;
-            // The overlay sits at x 1 and z -1, just in front of the slider.
-            Vector3 pos = new Vector3(1, 0, -1);
-            float cX = fullSize.x * addRate + x;
+            // The overlay sits 1 past x and at z -1, just in front of the slider.
+            Vector3 pos = new Vector3(x + 1, 0, -1);
+            float cX = fullSize.x * addRate;
             Vector3 sca = new Vector3(cX, fullSize.y, 1);
             r2 = addUISliderNextView(r2, uis, objName, pos, sca);
         }
