@@ -669,17 +669,21 @@ public class UIPGuide : UIPBase
     {
         if (isGuide())
         {
-            clickBut = null;
-            // Newbie must be 0 before endSend so the id sent is 0 and the nbg lookup fails
-            // harmlessly without calling endGuide again.
-            StorageStruct.my.newbie = 0;
-            endSend(StorageStruct.my.newbie);
-            self.twpos.transform.parent = this.transform;
-            NGUITools.SetActive(self.twpos.gameObject, false);
-            Utl.playBackSound("home_music", true);
-            // Starts the first regular task once the tutorial ends.
-            TaklingData.self.OnBeginTask(1 + string.Empty);
+            finishGuide();
         }
+    }
+    void finishGuide()
+    {
+        clickBut = null;
+        // Newbie must be 0 before endSend so the id sent is 0 and the nbg lookup fails
+        // harmlessly without ending the guide again.
+        StorageStruct.my.newbie = 0;
+        endSend(StorageStruct.my.newbie);
+        self.twpos.transform.parent = this.transform;
+        NGUITools.SetActive(self.twpos.gameObject, false);
+        Utl.playBackSound("home_music", true);
+        // Starts the first regular task once the tutorial ends.
+        TaklingData.self.OnBeginTask(1 + string.Empty);
     }
     public void battle_deployCharacter()
     {
@@ -714,7 +718,7 @@ public class UIPGuide : UIPBase
         // as the "finished" report so this does not recurse.
         if (nbg == null && id != 0)
         {
-            endGuide();
+            finishGuide();
             return;
         }
         TaklingData.self.OnCompletedTask("Guide : " + id);
