@@ -160,8 +160,9 @@ public class UIRootCameraScroll : MonoBehaviour
 	
 	void initListView(){
 		
-		// Returns with isShow unchanged, and initCameraView then treats a false isShow as a
+		// Returns with isShow false, and initCameraView then treats a false isShow as a
 		// failure.
+		isShow = false;
 		if( aList == null || prefableObj == null || iType == null || this.initCallBack == null ) return;
 		isShow = true;
 		
