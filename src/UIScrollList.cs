@@ -88,10 +88,10 @@ public class UIScrollList {
             string itemName = Toolkit.NumEx.nStrForLen( i , 5 );
             if( i < childCount )
             {
-                // With a next-page row the first child is that row, so existing children are taken
-                // from listIndex rather than i; if the picked child is the next-page row a fresh
-                // cell is added instead of overwriting it.
-                int childIndex = hasNextPage ? listIndex : i;
+                // With a next-page row the first child is that row, so the shifted slot i already
+                // skips it; if the picked child is the next-page row a fresh cell is added instead
+                // of overwriting it.
+                int childIndex = i;
                 showItem = t.transform.GetChild( childIndex ).gameObject;
                 if( showItem == nextPage )
                 {
