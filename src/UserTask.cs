@@ -69,6 +69,9 @@ public class UserTask
     
     public static void checkingTask(StUserTask task,UserTask.Type type,int count){
         Achievement achievemnt = task.task();
+        if (achievemnt == null) {
+            return;
+        }
         int actionDataId = 0;
         // STORAGE ActionData holds a resource name and is not parsed. For every other action it
         // must be integer text, or int.Parse throws.
@@ -79,7 +82,7 @@ public class UserTask
         switch (achievemnt.Action)
         {
             case CREATESOLDIER:
-                if(task.rate<=0) return;
+                if(type!=UserTask.Type.drive) return;
                 task.rate+=count;
                 break;
             // These cases overwrite rate from current state on every type, including load.
@@ -149,7 +152,7 @@ public class UserTask
                 switch(achievement.Action){
                     case 4:
                     case UserTask.STORAGE:
-                        checkingTask(ust,UserTask.Type.drive,0);
+                        checkingTask(ust,UserTask.Type.redrive,0);
                         break;
                 }
                 if (ust.isComplate ()) {

@@ -89,6 +89,8 @@ public class ArmyJobsTests
         Assert.True(UIBarrackTrain.self.isActive);
         StCharacterFactory queue = barrack._uade.StCF;
         int elixir = StorageStruct.my.elixir, barbs = Troops(1), walking = STown.characters.Count, queued = Queued(queue), cost = BarbarianCost;
+        StUserTask task = StorageStruct.my.getStUserTaskByTkid(3);          // train barbarians
+        int counted = task.rate;
 
         // a tap queues one barbarian and takes its cost; the barrack's timer starts
         Scene.Do("click " + Train + "/createGrid/00000");
@@ -107,6 +109,7 @@ public class ArmyJobsTests
 
         // the barrack's timer trains one (5 s) and it walks to an army camp
         Assert.True(Scene.RunUntil(() => Troops(1) == barbs + 1, 8), "no troop trained");
+        Assert.Equal(counted + 1, task.rate);
         Assert.Equal(walking + 1, STown.characters.Count);
         Assert.Equal(queued + held, Queued(queue));
 
