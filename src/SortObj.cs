@@ -31,7 +31,7 @@ public class SortObj: IComparer {
     }
     
     /// <summary>
-    /// Newer createTime sorts first, then the higher emid. Equal or null pairs return 1, never 0.
+    /// Newer createTime sorts first, then the higher emid. Equal pairs return 0, null pairs 1.
     /// </summary>
     public int Compare(StAttackMail o1, StAttackMail o2)
     {
@@ -44,9 +44,10 @@ public class SortObj: IComparer {
             
             if (o1.emid > o2.emid) {
                 return -1;
-            } else {
+            } else if (o1.emid < o2.emid) {
                 return 1;
             }
+            return 0;
         }
         
         return 1;
@@ -66,9 +67,10 @@ public class SortObj: IComparer {
             
             if (o1.id > o2.id) {
                 return -1;
-            } else {
+            } else if (o1.id < o2.id) {
                 return 1;
             }
+            return 0;
         }
         
         return 1;
@@ -85,9 +87,10 @@ public class SortObj: IComparer {
             
             if (o1.id > o2.id) {
                 return -1;
-            } else {
+            } else if (o1.id < o2.id) {
                 return 1;
             }
+            return 0;
         }
         
         return 1;
