@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 using GameServer = server::GameServer;
 
-// Jobs 1-7 (log in, heartbeat, home village, settings, new-user guide, announcement and notice,
+// The jobs here (log in, heartbeat, home village, settings, new-user guide, announcement and notice,
 // under attack and the defence log) as the host joins them.
 public class AccountJobsTests
 {

@@ -5,7 +5,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 19-21: train troops, brew spells, research; each from its building's button on the bottom
+// The jobs here: train troops, brew spells, research; each from its building's button on the bottom
 // bar, and each result shown again by the next login.
 public class ArmyJobsTests
 {

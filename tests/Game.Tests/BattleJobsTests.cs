@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 22-28: find a match, the battle, campaign, return home, revenge, replay, visit.
+// The jobs here: find a match, the battle, campaign, return home, revenge, replay, visit.
 public class BattleJobsTests
 {
     const string P = "NPanelManager/uiPanelRoot/";

@@ -7,7 +7,7 @@ using UnityEngine;
 using Xunit;
 using GameServer = server::GameServer;
 
-// Jobs 29-32: buy resources with gems, buy a shield, top up gems (the billing answers unpaid),
+// The jobs here: buy resources with gems, buy a shield, top up gems (the billing answers unpaid),
 // activities and gift codes; each through the panels' handlers as the host's commands give them.
 public class ShopJobsTests
 {
@@ -77,7 +77,7 @@ public class ShopJobsTests
     }
 
     [Fact]
-    public void Job29_GemsBuyGoldUpToTheStoragesCapacity()
+    public void GemsBuyGoldUpToTheStoragesCapacity()
     {
         GameServer.User me = Home(500);
         int max = StorageStruct.my.getMaxGold();
@@ -96,7 +96,7 @@ public class ShopJobsTests
     }
 
     [Fact]
-    public void Job29_AFullStorageOffersNoPack()
+    public void AFullStorageOffersNoPack()
     {
         GameServer.User me = Home(500, 0);
         Scene.Do("click " + Panels + "UIPMyAnchor clickAddDia");
@@ -111,7 +111,7 @@ public class ShopJobsTests
     }
 
     [Fact]
-    public void Job30_AShieldCostsGemsAndCountsDown()
+    public void AShieldCostsGemsAndCountsDown()
     {
         GameServer.User me = Home(500);
         Scene.Do("click " + Panels + "UIPMyAnchor clickAddShield");
@@ -130,7 +130,7 @@ public class ShopJobsTests
     }
 
     [Fact]
-    public void Job30_TooFewGemsBuyNoShield()
+    public void TooFewGemsBuyNoShield()
     {
         GameServer.User me = Home(50);
         Scene.Do("click " + Panels + "UIPMyAnchor clickAddShield");
@@ -143,7 +143,7 @@ public class ShopJobsTests
     }
 
     [Fact]
-    public void Job30_AttackingWhileShieldedAsksFirst()
+    public void AttackingWhileShieldedAsksFirst()
     {
         GameServer.User me = Home(500, 1000, 3600000L);
         int gold = StorageStruct.my.gold;
@@ -160,7 +160,7 @@ public class ShopJobsTests
     }
 
     [Fact]
-    public void Job31_ATopUpIsUnpaidUntilTheBillingSideMarksItsOrderPaid()
+    public void ATopUpIsUnpaidUntilTheBillingSideMarksItsOrderPaid()
     {
         GameServer.User me = Home(500);
         Scene.Do("click " + Panels + "UIPMyAnchor clickAddDia");
@@ -180,7 +180,7 @@ public class ShopJobsTests
     }
 
     [Fact]
-    public void Job31_OnlyAnOrderTheClientOpenedCanBePaid()
+    public void OnlyAnOrderTheClientOpenedCanBePaid()
     {
         GameServer.User me = Home(500);
         Game.MarkPaid(StorageStruct.my.uuid, 987654, 1000);
@@ -189,7 +189,7 @@ public class ShopJobsTests
     }
 
     [Fact]
-    public void Job32_TheActivityListComesFromTheServerAndARewardIsClaimed()
+    public void TheActivityListComesFromTheServerAndARewardIsClaimed()
     {
         GameServer.User me = Home(500);
         Scene.Do("click " + Panels + "UIPMyAnchor clickAcitivity");
@@ -207,7 +207,7 @@ public class ShopJobsTests
     }
 
     [Fact]
-    public void Job32_AGiftCodeIsRefusedWhenInvalidOrUsedAndAValidOneFillsTheStorages()
+    public void AGiftCodeIsRefusedWhenInvalidOrUsedAndAValidOneFillsTheStorages()
     {
         GameServer.User me = Home(500);
         string input = Panels + "UIPActivity/atInp";

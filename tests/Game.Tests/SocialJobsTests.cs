@@ -4,7 +4,7 @@ using System.Linq;
 using Xunit;
 using GameServer = server::GameServer;
 
-// Jobs 33-39 (chat, clans, clan management, troops for the clan, mail, ranking, tasks) as the host
+// The jobs here (chat, clans, clan management, troops for the clan, mail, ranking, tasks) as the host
 // joins them; the stand-in server's second user (the rival village) is the other party.
 public class SocialJobsTests
 {

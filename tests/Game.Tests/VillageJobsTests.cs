@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 8-18: building the village, through the shop, the map and the bottom action bar as a user
+// The jobs here: building the village, through the shop, the map and the bottom action bar as a user
 // would, each checked again after a fresh login (return home). Build and upgrade timers are a
 // minute of game time: the tests run that minute as frames without waiting for it.
 public class VillageJobsTests
@@ -134,7 +134,7 @@ public class VillageJobsTests
         Assert.True(Scene.Home);
     }
 
-    // ---- 8: build -----------------------------------------------------------------------------
+    // ---- build -----------------------------------------------------------------------------
 
     [Fact]
     public void BuildsAPumpFromTheShopWithATimerAndItStaysAfterReturningHome()
@@ -178,7 +178,7 @@ public class VillageJobsTests
         Assert.Contains(StorageStruct.my.traps.Cast<StTrap>(), z => z.x == (int)t.x && z.y == (int)t.y);
         Assert.Contains(StorageStruct.my.decos.Cast<StDeco>(), z => z.x == (int)d.x && z.y == (int)d.y);
 
-        // 14: each is moved one tile along x
+        // each is moved one tile along x
         foreach (Vector2 p in new[] { t, d })
         {
             Select((int)p.x, (int)p.y);
@@ -191,7 +191,7 @@ public class VillageJobsTests
         Assert.Contains(StorageStruct.my.traps.Cast<StTrap>(), z => z.x == (int)t.x && z.y == (int)t.y);
         Assert.Contains(StorageStruct.my.decos.Cast<StDeco>(), z => z.x == (int)d.x && z.y == (int)d.y);
 
-        // 17: selling asks first (refund below 100 %), then pays back the refund percentage, up to the storages' capacity
+        // selling asks first (refund below 100 %), then pays back the refund percentage, up to the storages' capacity
         int max = StorageStruct.my.getMaxGold();
         Stock(u => u.gold = max - 250);
         Select((int)t.x, (int)t.y);
@@ -210,7 +210,7 @@ public class VillageJobsTests
         Stock(u => u.gold = gold);
     }
 
-    // ---- 8 and 12: missing resources or builder --------------------------------------------------
+    // ---- missing resources or builder --------------------------------------------------
 
     [Fact]
     public void TooLittleGoldAsksForGemsAndPayingThemBuildsOn()
@@ -283,7 +283,7 @@ public class VillageJobsTests
         Assert.Equal(gems - 1 - busy.Count, StorageStruct.my.diamond);
     }
 
-    // ---- 9, 10, 16: upgrade, finish now, cancel ------------------------------------------------
+    // ---- upgrade, finish now, cancel ------------------------------------------------
 
     [Fact]
     public void UpgradesABuildingAndTheTimerRaisesItsLevel()
@@ -399,7 +399,7 @@ public class VillageJobsTests
         Assert.Same(UIPShop.self, NPanelManager.topPanel);
         Assert.Equal(2, UIPShop.self.VW_Type);
         Click(Panels + "UIPShop", "clickCloseView");
-        // 16: cancelling the upgrade gives back half its cost
+        // cancelling the upgrade gives back half its cost
         int elixir = StorageStruct.my.elixir;
         Select(b.x + 1, b.y + 1);
         BarClick("clickCancelBtn");
@@ -430,7 +430,7 @@ public class VillageJobsTests
         Assert.Equal(gold - 500, StorageStruct.my.gold);
     }
 
-    // ---- 11, 13: boost and collect -----------------------------------------------------------
+    // ---- boost and collect -----------------------------------------------------------
 
     [Fact]
     public void BoostingAMineCostsGemsAndSpeedsItUp()
@@ -480,7 +480,7 @@ public class VillageJobsTests
         Stock(u => u.elixir = 5000);
     }
 
-    // ---- 14: move -----------------------------------------------------------------------------
+    // ---- move -----------------------------------------------------------------------------
 
     [Fact]
     public void MovesABuildingAndAWallRow()
@@ -520,7 +520,7 @@ public class VillageJobsTests
                 "walls at " + string.Join(";", StorageStruct.my.buildings.Cast<StBuilding>().Where(z => z.buildingId == 11).Select(z => z.x + "," + z.y)) + " row from " + w);
     }
 
-    // ---- 15: obstacles ----------------------------------------------------------------------------
+    // ---- obstacles ----------------------------------------------------------------------------
 
     [Fact]
     public void RemovesAnObstacleForItsCostAndGetsItsLoot()
@@ -574,7 +574,7 @@ public class VillageJobsTests
         Assert.Equal(elixir + 10 * tombs, StorageStruct.my.elixir);
     }
 
-    // ---- 18: builder hut --------------------------------------------------------------------------
+    // ---- builder hut --------------------------------------------------------------------------
 
     [Fact]
     public void ABuilderHutCostsGemsThatGrowWithTheBuilders()
