@@ -502,10 +502,10 @@ public class StUser
     {
         get { return this._sysTime; }
         set { 
-            // The value is stored only when the mode is 0; otherwise the assignment is dropped.
+            // The value is stored only in normal mode; otherwise the assignment is dropped.
             // GLVar._sysTime keeps the offset between the given time and local now, both in Java
             // milliseconds.
-            if ((int)GLVar.currMode == 0)
+            if (GLVar.currMode == GLVar.Mode.normal)
             {
                 this._sysTime = value;
                 GLVar._sysTime = this._sysTime - DateEx.toJavaDate(System.DateTime.Now); 

@@ -47,7 +47,7 @@ public class UIDataUtil
         get
         {
             StUser stu = StorageStruct.my;
-            if ((int)GLVar.currMode == (int)GLVar.Mode.visit)
+            if (GLVar.currMode == GLVar.Mode.visit)
             {
                 stu = StorageStruct.targert;
             }
@@ -1037,7 +1037,7 @@ public class UIDataUtil
 
         StorageStruct.my.diamond = diaVal;
 
-        if ((int)GLVar.currMode == (int)GLVar.Mode.normal)
+        if (GLVar.currMode == GLVar.Mode.normal)
         {
             UIPMyAnchor.self.initVisitSelfView();
         }

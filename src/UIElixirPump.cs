@@ -63,7 +63,7 @@ public class UIElixirPump : UIBuiding
 			sumS = productVal;
 			invokeCapacityVal();
 			//正式模式下开计时器，并且资源没有满
-			if((int)GLVar.currMode == 0 && productVal < uide.bEntity.ResourceMax) {
+			if(GLVar.currMode == GLVar.Mode.normal && productVal < uide.bEntity.ResourceMax) {
 				CancelInvoke("invokeCapacityVal");
 				InvokeRepeating("invokeCapacityVal", 1f, 1f);
 			}

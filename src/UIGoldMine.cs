@@ -95,7 +95,7 @@ public class UIGoldMine : UIBuiding {
                 // repeating call.
                 CancelInvoke( "invokeCapacityVal" );
 
-                // The timer starts after 1 second and repeats every 1 second, only in mode1 and
+                // The timer starts after 1 second and repeats every 1 second, only in normal mode and
                 // only while stock is below capacity.
                 InvokeRepeating( "invokeCapacityVal" , 1,1);
             }

@@ -269,7 +269,7 @@ namespace data
 		{
 			ArrayList arr = new ArrayList();
 			arr.Add(FEATURE_INFO);
-			if ((int) GLVar.currMode != 0)
+			if (GLVar.currMode != GLVar.Mode.normal)
 			{
 				return arr;
 			}
@@ -321,7 +321,7 @@ namespace data
 		public static  ArrayList buildingFeatures(StObstacle b, StUser user)
 		{
 			ArrayList arr = new ArrayList();
-			if ((int) GLVar.currMode != 0)
+			if (GLVar.currMode != GLVar.Mode.normal)
 			{
 				return arr;
 			}
@@ -342,7 +342,7 @@ namespace data
 		public static  ArrayList buildingFeatures(StDeco b, StUser user)
 		{
 			ArrayList arr = new ArrayList();
-			if ((int) GLVar.currMode != 0)
+			if (GLVar.currMode != GLVar.Mode.normal)
 			{
 				return arr;
 			}
@@ -353,7 +353,7 @@ namespace data
 		public static  ArrayList buildingFeatures(StTrap b, StUser user)
 		{
 			ArrayList arr = new ArrayList();
-			if ((int) GLVar.currMode != 0)
+			if (GLVar.currMode != GLVar.Mode.normal)
 			{
 				return arr;
 			}
