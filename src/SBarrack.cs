@@ -179,7 +179,7 @@ public class SBarrack : SBuilding
         }
 
         //task 驱动
-        UserTask.driveTask(1, cs.GID.ToString(), 1);
+        UserTask.driveTask(UserTask.CREATESOLDIER, cs.GID.ToString(), 1);
     }
 
     public void playFinishAudio()

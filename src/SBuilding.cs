@@ -305,7 +305,7 @@ public class SBuilding : SMapUnit
 		if (IsUp||stBuilding.lvl<1) {
 			stBuilding.lvl ++;
 			//升级任务
-			UserTask.driveTask (6, stBuilding.building().GID.ToString(), 0);
+			UserTask.driveTask (UserTask.UPBUILDING, stBuilding.building().GID.ToString(), 0);
 		}else{
 			if (UIPGuide.self.isGuide ()) {
 				UIPGuide.self.returnArrow();
@@ -317,7 +317,7 @@ public class SBuilding : SMapUnit
 				}
 			}
 			//新建任务
-			UserTask.driveTask (7, stBuilding.building().GID.ToString(), 0);
+			UserTask.driveTask (UserTask.BUYBUILDING, stBuilding.building().GID.ToString(), 0);
 		}
 				
 		// 增加exp
@@ -816,7 +816,7 @@ public class SBuilding : SMapUnit
 				if(STown.stownDead){
 					if(!STown.stUser.isPVE){
 						//摧毁大厅任务
-						UserTask.driveTask (10, stBuilding.building().GID.ToString(), 1);
+						UserTask.driveTask (UserTask.WIPEBUILDING, stBuilding.building().GID.ToString(), 1);
 					}
 					
 					newstar=2;

@@ -54,7 +54,7 @@ using UnityEngine;
 				stTrap.isNew = false;
 				// Task progress is driven with the same arguments both when a trap is placed and
 				// when it is removed.
-				UserTask.driveTask (2, stTrap.trap().ID.ToString(), 0);
+				UserTask.driveTask (UserTask.BUYTRAP, stTrap.trap().ID.ToString(), 0);
 			}
 		}
 		
@@ -68,7 +68,7 @@ using UnityEngine;
 			StorageStruct.my.traps.Remove(stTrap);
 			// The lattice cells are freed before the object is destroyed.
 			STown.emptyLattice(poor(nowXY, initXY), tiled._num, this);
-			UserTask.driveTask (2, stTrap.trap().ID.ToString(), 0);
+			UserTask.driveTask (UserTask.BUYTRAP, stTrap.trap().ID.ToString(), 0);
 			GameObject.Destroy(gameObject);
 		}
 

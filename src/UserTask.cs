@@ -150,7 +150,7 @@ public class UserTask
                     continue;
                 }
                 switch(achievement.Action){
-                    case 4:
+                    case UserTask.CUP:
                     case UserTask.STORAGE:
                         checkingTask(ust,UserTask.Type.redrive,0);
                         break;
