@@ -21,6 +21,10 @@ public class DatabaseUpdate
 			return new Hashtable();
 		
 		update.Clear();
+		// A DB the local version file lacks counts as changed, so it is downloaded too.
+		foreach (DictionaryEntry remoteVersion in remoteHash)
+			if(!localHash.ContainsKey(remoteVersion.Key))
+				localHash[remoteVersion.Key]=string.Empty;
 		//比较，返回需要更新的DB
 		foreach (DictionaryEntry localVersion in localHash)
         {
@@ -55,7 +59,8 @@ public class DatabaseUpdate
         int i=0;
         foreach (DictionaryEntry remoteVersion in remoteHash) 
         {
-			lines[i]=remoteVersion.Key.ToString()+" "+remoteVersion.Value.ToString();
+			// A DB whose download failed keeps no version, so the next check fetches it again.
+			lines[i]=remoteVersion.Key.ToString()+" "+(update.Contains(remoteVersion.Key) || remoteVersion.Value.Equals(localHash[remoteVersion.Key]) ? remoteVersion.Value.ToString() : string.Empty);
 			i++;
 		}
         File.WriteAllLines(streamingAssetsPath+"version", lines);
@@ -117,6 +122,10 @@ public class DatabaseUpdate
 		string dir=string.IsNullOrEmpty("10004")?string.Empty:"/10004";
 		byte[] versionBytes=HttpClient.get("gate1.update-server.example",80,dir+"/"+file+".pb",3);
 		Debug.Log("download file=="+file);
+		if (versionBytes == null) {
+			update.Remove(file);
+			return;
+		}
 		File.WriteAllBytes(streamingAssetsPath+file+".pb", versionBytes);
 	}
     

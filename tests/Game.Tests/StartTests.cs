@@ -47,7 +47,8 @@ public class StartTests
         MemoryStream ms = new MemoryStream();
         texts.writeObject(new Toolkit.B2Output(ms));
         File.WriteAllBytes(Path.Combine(served, "10004", "texts.pb"), ms.ToArray());
-        File.WriteAllText(Path.Combine(served, "10004", "version"), File.ReadAllText(Path.Combine(pbs, "version")).Replace("texts 1", "texts 2").Replace("\n", "\r\n"));
+        // besides the changed table: one that the client's version file lacks, and one that the host cannot serve
+        File.WriteAllText(Path.Combine(served, "10004", "version"), (File.ReadAllText(Path.Combine(pbs, "version")).Replace("texts 1", "texts 2") + "notices 1\n").Replace("\n", "\r\n"));
         File.WriteAllText(Path.Combine(served, "appVersion"), "0.98");
         File.WriteAllText(Path.Combine(served, "notification.txt"), "Servers restart at noon.");
         string before = server::GameServer.UpdateHost.Folder;
@@ -55,10 +56,16 @@ public class StartTests
         try
         {
             string persist = served + "-client";
+            Directory.CreateDirectory(Path.Combine(persist, "pbs"));
+            File.WriteAllText(Path.Combine(persist, "pbs", "version"), File.ReadAllText(Path.Combine(pbs, "version")).Replace("hints 1\n", ""));
             string shown = StartHost(persist);
             Assert.Contains("conLab: Servers restart at noon.", shown);
             Assert.Contains("btnShopLab: Market", shown);                  // the table was downloaded and read
-            Assert.Contains("texts 2", File.ReadAllText(Path.Combine(persist, "pbs", "version")));
+            string version = File.ReadAllText(Path.Combine(persist, "pbs", "version"));
+            Assert.Contains("texts 2", version);
+            Assert.Contains("hints 1", version);
+            Assert.True(File.Exists(Path.Combine(persist, "pbs", "hints.pb")));
+            Assert.DoesNotContain("notices 1", version);                    // not fetched, so asked for again next time
 
             File.WriteAllText(Path.Combine(served, "appVersion"), "0.99");
             File.WriteAllText(Path.Combine(served, "notification.txt"), " \r\n");   // a blank notice is not shown
