@@ -2035,10 +2035,10 @@ public class STown : MonoBehaviour
                         object oMax = null;
                         foreach (DictionaryEntry de in sth.countIDs)
                         {
-                            oMax = de.Key;
                             ArrayList lals = (ArrayList)de.Value;
                             if (lals != null && lals.Count > maxIndexs.Count)
                             {
+                                oMax = de.Key;
                                 maxIndexs = lals;
                             }
                         }
