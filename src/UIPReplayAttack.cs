@@ -39,8 +39,8 @@ public class UIPReplayAttack : UIPBase {
         topLeftPerMs.text = data.DTexts.getStrByTid("TID_OVERALL_DAMAGE");
         btnReturnHomeLab.text = data.DTexts.getStrByTid("TID_BUTTON_HOME");
         topReplay.text = data.DTexts.getStrByTid("TID_BUTTON_REPLAY");
-        setLeftStarViewByNum();
         refreshTopLeftView(0, 0);
+        setLeftStarViewByNum();
         timeL = StorageStruct.targert.stAttackReport.attackSumTime;
         // Caps the shown time at 240000 ms, four minutes.
         if (timeL>240000) {
