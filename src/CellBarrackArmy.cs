@@ -397,11 +397,10 @@ public class CellBarrackArmy : UIEventListener {
 		//实施加加军队操作或者不操作
 		if(uade.curDT == UIDataUtil.DataType.Army)
 		{
-			// The last step is added only when the final tick succeeded, and it is consumed so it
-			// is never added twice.
+			// Each tick that succeeded has already added its step to sumNum, so the release adds
+			// none; the flag is only consumed.
 			if(isEnoughCanExce)
 			{
-				sumNum += addNum;
 				isEnoughCanExce = false;
 			}
 			if(upExceFun != null)
