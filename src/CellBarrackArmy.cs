@@ -399,10 +399,7 @@ public class CellBarrackArmy : UIEventListener {
 		{
 			// Each tick that succeeded has already added its step to sumNum, so the release adds
 			// none; the flag is only consumed.
-			if(isEnoughCanExce)
-			{
-				isEnoughCanExce = false;
-			}
+			isEnoughCanExce = false;
 			if(upExceFun != null)
 			{
 				upExceFun(this);
